@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Compass worked through a cutout.
+/// </summary>
+public class Level107Compass : MonoBehaviour
+{
+	public void Use ()
+	{
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for the InControl input library (not its code): the manager component that the input prefab carries; it lives across scene loads.
+using UnityEngine;
+
+namespace InControl
+{
+	public class InControlManager : MonoBehaviour
+	{
+		void Awake()
+		{
+			DontDestroyOnLoad(gameObject);
+		}
+
+		void Update()
+		{
+			InputManager.Update();
+		}
+	}
+}
