@@ -1,4 +1,4 @@
-// Stand-in for the InControl input library (not its code): the manager component that the input prefab carries; it lives across scene loads.
+// Stand-in for the InControl input library (not its code): the manager component that the input prefab carries; it lives across scene loads (the engine stand-in updates the library each frame).
 using UnityEngine;
 
 namespace InControl
@@ -8,11 +8,6 @@ namespace InControl
 		void Awake()
 		{
 			DontDestroyOnLoad(gameObject);
-		}
-
-		void Update()
-		{
-			InputManager.Update();
 		}
 	}
 }

@@ -130,7 +130,6 @@ namespace UnityEngine
 	/// <summary>A camera: orthographic projection sums only; nothing is drawn.</summary>
 	public class Camera : Behaviour
 	{
-		internal static Camera mainCamera;
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;

@@ -1,0 +1,138 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>The objects every level holds, built and wired as a level scene would hold them: the Panel (HUD,
+/// kills, prefabs of InControl and the narrator) with player1 (the girl) and player2 (the ghost), the camera, the
+/// EventSystem, the controls (OperationController) and the KeyPad. A test adds its level's own objects in
+/// <c>extra</c>, which runs inside the same build, before anything wakes.</summary>
+public class LevelScene
+{
+	public Panel panel;
+	public GameObject player1, player2, camera, keyPadPanel;
+	public KeyPad keyPad;
+	public EventSystem eventSystem;
+	public Text uiKeyPadText, uiBombs, uiKills, uiTime;
+	public Image uiHealth;
+	public Sprite[] healthSprites = Enumerable.Range(0, 11).Select(i => Sprite.Create("health" + i)).ToArray();
+
+	public LevelScene(Action<LevelScene> extra = null, string name = "Level102")
+	{
+		EngineHost.RegisterScene(name, () => BuildAll(extra));
+		EngineHost.Start(name);
+	}
+
+	public static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
+	{
+		T c = go.AddComponent<T>();
+		foreach (var f in fields) EngineHost.SetField(c, f.field, f.value);
+		return c;
+	}
+
+	public static GameObject Child(GameObject parent, string name, Vector3 local)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = local;
+		return go;
+	}
+
+	public static Text UiText(GameObject parent, string name)
+	{
+		return Child(parent, name, Vector3.zero).AddComponent<Text>();
+	}
+
+	public static Button UiButton(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
+	{
+		Button b = Child(parent, name, Vector3.zero).AddComponent<Button>();
+		if (onClick != null) b.onClick.AddListener(onClick);
+		return b;
+	}
+
+	public static GameObject Prefab(string name, params Type[] types)
+	{
+		return EngineHost.Prefab(new GameObject(name, types));
+	}
+
+	GameObject Player(string name, string tag, bool active)
+	{
+		GameObject p = new GameObject(name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource));
+		p.tag = tag;
+		Child(p, "GroundCheck1", new Vector3(0.3f, -1.1f, 0));
+		Child(p, "GroundCheck2", new Vector3(-0.3f, -1.1f, 0));
+		Child(p, "FrontCheck1", new Vector3(0.6f, 0.3f, 0));
+		Child(p, "FrontCheck2", new Vector3(0.6f, -0.3f, 0));
+		Child(p, "Body", Vector3.zero).AddComponent<Animator>();
+		Add<PlayerControl>(p, ("ghost", tag == "Player2"), ("jumpClips", new[] { AudioClip.Create("jump", 0.3f) }));
+		p.SetActive(active);
+		return p;
+	}
+
+	void BuildAll(Action<LevelScene> extra)
+	{
+		camera = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener));
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 0, -10);
+
+		player1 = Player("Player1", "Player", true);
+		Add<PlayerHealth>(player1, ("health", 5));
+		Add<BombDrop>(player1, ("bombCount", 3));
+		Add<GhostButton>(player1);
+		player2 = Player("Player2", "Player2", false);
+
+		GameObject es = new GameObject("EventSystem");
+		eventSystem = es.AddComponent<EventSystem>();
+		es.AddComponent<StandaloneInputModule>();
+
+		GameObject canvas = new GameObject("Canvas", true ? new[] { typeof(Canvas) } : null);
+		uiBombs = UiText(canvas, "Bombs");
+		uiKills = UiText(canvas, "Kills");
+		uiTime = UiText(canvas, "Time");
+		uiHealth = Child(canvas, "Health", Vector3.zero).AddComponent<Image>();
+
+		GameObject controls = Child(canvas, "Operation", Vector3.zero);
+		Add<OperationController>(controls, ("inputText", UiText(controls, "Input")),
+			("left", UiButton(controls, "Left", null)), ("right", UiButton(controls, "Right", null)),
+			("ActionIndex", Enumerable.Range(0, 7).Select(i => UiText(controls, "Action" + i)).ToArray()),
+			("eventSystem", eventSystem));
+
+		GameObject kp = new GameObject("KeyPad", typeof(AudioSource));
+		kp.tag = "KeyPad";
+		keyPad = kp.AddComponent<KeyPad>();
+		keyPadPanel = Child(kp, "Panel", Vector3.zero);
+		uiKeyPadText = UiText(keyPadPanel, "Code");
+		KeyPad k = keyPad;
+		EngineHost.SetField(k, "uiText", uiKeyPadText);
+		EngineHost.SetField(k, "uiKeys", Enumerable.Range(1, 9).Select(i => UiButton(keyPadPanel, "Key" + i, () => k.ButtonNumber(i.ToString()))).ToArray());
+		EngineHost.SetField(k, "uiDelete", UiButton(keyPadPanel, "Delete", k.Delete));
+		EngineHost.SetField(k, "uiEnter", UiButton(keyPadPanel, "Enter", k.Enter));
+		EngineHost.SetField(k, "uiExit", UiButton(keyPadPanel, "Exit", k.Exit));
+		EngineHost.SetField(k, "uiContinue", UiButton(keyPadPanel, "Continue", null));
+		EngineHost.SetField(k, "eventSystem", eventSystem);
+		EngineHost.SetField(k, "keyPadFalse", AudioClip.Create("keyPadFalse", 0.5f));
+		EngineHost.SetField(k, "gray", Color.gray);
+		EngineHost.SetField(k, "green", Color.green);
+		EngineHost.SetField(k, "red", Color.red);
+		k.uiKeyPad = keyPadPanel;
+		keyPadPanel.SetActive(false);
+
+		GameObject p = new GameObject("Panel", typeof(ScorePanel));
+		p.tag = "Panel";
+		panel = Add<Panel>(p, ("inControl", Prefab("InControl", typeof(InControl.InControlManager))),
+			("dialogue", DialoguePrefab()), ("uiBombs", uiBombs), ("uiKills", uiKills), ("uiTime", uiTime),
+			("uiHealth", uiHealth), ("healthSprites", healthSprites));
+		panel.player1 = player1;
+		panel.player2 = player2;
+
+		if (extra != null) extra(this);
+	}
+
+	static GameObject DialoguePrefab()
+	{
+		GameObject d = new GameObject("Dialogue", typeof(AudioSource), typeof(Dialogue));
+		d.tag = "Dialogue";
+		return EngineHost.Prefab(d);
+	}
+}
