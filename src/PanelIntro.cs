@@ -109,10 +109,10 @@ public class PanelIntro : MonoBehaviour
 	private void CheckLanguage()
 	{
 		// A missing or unknown saved language falls back to English.
-		if(PlayerPrefs.GetString("language") == "english")
+		if(PlayerPrefs.GetString("language") == "English")
 		{
 			myLanguage = Language.English;
-		}else if(PlayerPrefs.GetString("language") == "russian")
+		}else if(PlayerPrefs.GetString("language") == "Russian")
 		{
 			myLanguage = Language.Russian;
 		}else{

@@ -20,6 +20,7 @@ public abstract class EngineTest : IDisposable
 		DevSettings.demo = false;
 		OperationController.listening = false;
 		OperationController.playerActions = null;
+		LanguageController.CheckLanguage();
 	}
 
 	public void Dispose()
