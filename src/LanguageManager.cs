@@ -13,6 +13,6 @@ public static class LanguageManager
 
 	public static string GetText (string key)
 	{
-		return string.Empty;
+		return key;
 	}
 }

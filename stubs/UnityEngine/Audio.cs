@@ -42,7 +42,8 @@ namespace UnityEngine
 			}
 		}
 
-		public void Play() { playing = true; paused = false; playedBefore = 0; startedAt = Time.time; }
+		/// <summary>As in Unity 4, Play on a paused source resumes it where it was paused.</summary>
+		public void Play() { if (paused) { UnPause(); return; } playing = true; playedBefore = 0; startedAt = Time.time; }
 		public void Play(ulong delay) { Play(); }
 		public void PlayDelayed(float delay) { Play(); startedAt = Time.time + delay; playedBefore = 0; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
