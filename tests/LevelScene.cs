@@ -6,13 +6,22 @@ using UnityEngine.UI;
 
 /// <summary>The objects every level holds, built and wired as a level scene would hold them: the Panel (HUD,
 /// kills, prefabs of InControl and the narrator) with player1 (the girl) and player2 (the ghost), the camera, the
-/// EventSystem, the controls (OperationController) and the KeyPad. A test adds its level's own objects in
+/// EventSystem, the controls (OperationController) and the KeyPad, the pause/death panel (Pauser, Buttons,
+/// KillTriggerMain) with blur and black canvas, and the Finish. A test adds its level's own objects in
 /// <c>extra</c>, which runs inside the same build, before anything wakes.</summary>
 public class LevelScene
 {
 	public Panel panel;
 	public GameObject player1, player2, camera, keyPadPanel;
 	public KeyPad keyPad;
+	public Pauser pauser;
+	public Buttons buttons;
+	public KillTriggerMain killTriggerMain;
+	public Finish finish;
+	public GameObject uiPauser, uiOperationPanel;
+	public Button uiContinue, uiOperation, uiRestart, uiMainMenu, uiOperationBack;
+	public BlurEffect blur;
+	public CanvasBlack canvasBlack;
 	public EventSystem eventSystem;
 	public Text uiKeyPadText, uiBombs, uiKills, uiTime;
 	public Image uiHealth;
@@ -75,6 +84,8 @@ public class LevelScene
 		camera = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener));
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
+		blur = camera.AddComponent<BlurEffect>();
+		blur.enabled = false;
 
 		player1 = Player("Player1", "Player", true);
 		Add<PlayerHealth>(player1, ("health", 5));
@@ -86,7 +97,7 @@ public class LevelScene
 		eventSystem = es.AddComponent<EventSystem>();
 		es.AddComponent<StandaloneInputModule>();
 
-		GameObject canvas = new GameObject("Canvas", true ? new[] { typeof(Canvas) } : null);
+		GameObject canvas = new GameObject("Canvas", typeof(Canvas), typeof(CanvasGroup));
 		uiBombs = UiText(canvas, "Bombs");
 		uiKills = UiText(canvas, "Kills");
 		uiTime = UiText(canvas, "Time");
@@ -97,6 +108,10 @@ public class LevelScene
 			("left", UiButton(controls, "Left", null)), ("right", UiButton(controls, "Right", null)),
 			("ActionIndex", Enumerable.Range(0, 7).Select(i => UiText(controls, "Action" + i)).ToArray()),
 			("eventSystem", eventSystem));
+		uiOperationPanel = Child(controls, "OperationPanel", Vector3.zero);
+		uiOperationPanel.SetActive(false);
+		canvasBlack = Child(canvas, "Black", Vector3.zero).AddComponent<CanvasBlack>();
+		canvasBlack.gameObject.AddComponent<Image>();
 
 		GameObject kp = new GameObject("KeyPad", typeof(AudioSource));
 		kp.tag = "KeyPad";
@@ -125,8 +140,42 @@ public class LevelScene
 			("uiHealth", uiHealth), ("healthSprites", healthSprites));
 		panel.player1 = player1;
 		panel.player2 = player2;
+		panel.CanvasBlack = canvasBlack;
+		PauseAndDeath(canvas);
+		panel.finish = new GameObject("Finish");
+		finish = panel.finish.AddComponent<Finish>();
 
 		if (extra != null) extra(this);
+	}
+
+	void PauseAndDeath(GameObject canvas)
+	{
+		panel.pauser = new GameObject("Pauser", typeof(AudioSource));
+		pauser = panel.pauser.AddComponent<Pauser>();
+		buttons = panel.pauser.AddComponent<Buttons>();
+		uiPauser = Child(canvas, "PauserPanel", Vector3.zero);
+		Text title = UiText(uiPauser, "Title");
+		Buttons b = buttons;
+		uiContinue = UiButton(uiPauser, "Continue", b.Continue);
+		uiOperation = UiButton(uiPauser, "Controls", b.Operation);
+		uiRestart = UiButton(uiPauser, "Restart", b.Restart);
+		uiMainMenu = UiButton(uiPauser, "MainMenu", b.MainMenu);
+		uiOperationBack = UiButton(uiOperationPanel, "Back", b.OperationPanelBack);
+		uiPauser.SetActive(false);
+		EngineHost.SetField(pauser, "uiPauser", uiPauser);
+		EngineHost.SetField(pauser, "uiOperationPanel", uiOperationPanel);
+		EngineHost.SetField(pauser, "uiText", title);
+		EngineHost.SetField(pauser, "uiContinue", uiContinue);
+		EngineHost.SetField(pauser, "eventSystem", eventSystem);
+		EngineHost.SetField(pauser, "Buttons", b);
+		EngineHost.SetField(b, "uiPanel", canvas.GetComponent<CanvasGroup>());
+		EngineHost.SetField(b, "uiOperationPanel", uiOperationPanel);
+		EngineHost.SetField(b, "uiOperation", uiOperation);
+		EngineHost.SetField(b, "uiOperationPanelBack", uiOperationBack);
+		EngineHost.SetField(b, "eventSystem", eventSystem);
+		killTriggerMain = Add<KillTriggerMain>(new GameObject("KillTriggerMain"), ("uiPauser", uiPauser), ("uiText", title),
+			("uiContinue", uiContinue), ("uiRestart", uiRestart), ("eventSystem", eventSystem),
+			("SoundKillTriggerMain", AudioClip.Create("died", 1f)));
 	}
 
 	static GameObject DialoguePrefab()

@@ -60,7 +60,11 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					if (t.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)) found.Add(c);
 			}
-			return found.ToArray();
+			// As in Unity, the array is of the type asked for, so "as AudioSource[]" works.
+			if (!typeof(Object).IsAssignableFrom(t)) return found.ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(t, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
