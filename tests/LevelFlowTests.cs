@@ -1,5 +1,7 @@
 using System.Linq;
+using Steamworks;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -134,5 +136,106 @@ public class LevelFlowTests : EngineTest
 		Assert.Equal(0f, l.player1.transform.localScale.y);
 		Assert.True(l.finish.oneTime && BlockInputs.blockInputs && l.player1.rigidbody2D.isKinematic);
 		Assert.Empty(EngineHost.errors);
+	}
+
+	Button[] levels;
+	Text[] levelsText;
+
+	/// <summary>The main menu with its level grid (buttons from index 2 locked) and the Play button.</summary>
+	void RegisterMainMenu()
+	{
+		EngineHost.RegisterScene("MainMenu", () =>
+		{
+			GameObject es = new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
+			GameObject m = new GameObject("Menu", typeof(AudioSource), typeof(Animator));
+			MainMenuController c = m.AddComponent<MainMenuController>();
+			levels = Enumerable.Range(0, 13).Select(i => LevelScene.UiButton(m, "Level" + i, null)).ToArray();
+			foreach (Button b in levels.Skip(2)) b.interactable = false;
+			levelsText = Enumerable.Range(0, 12).Select(i => LevelScene.UiText(m, "Percent" + i)).ToArray();
+			GameObject main = LevelScene.Child(m, "Main", Vector3.zero), press = LevelScene.Child(m, "Press", Vector3.zero);
+			press.SetActive(false);
+			foreach (var f in new (string, object)[] { ("uiMainPanel", main), ("uiPlayPanel", LevelScene.Child(m, "Play", Vector3.zero)),
+				("Animator", m.GetComponent<Animator>()), ("logo", main.transform), ("uiPlay", LevelScene.UiButton(main, "Play", c.Play)),
+				("uiLevel1", levels[1]), ("uiResolutionSlider", LevelScene.Child(m, "Res", Vector3.zero).AddComponent<Slider>()),
+				("uiOptionsBackText", LevelScene.UiText(m, "Back")), ("eventSystem", es.GetComponent<EventSystem>()),
+				("uiFinalPanelPress", press), ("levels", levels), ("levelsText", levelsText),
+				("levelsImage", levelsText.Select(t => t.gameObject.AddComponent<Image>()).ToArray()), ("puppet", LevelScene.Prefab("Puppet")) })
+				EngineHost.SetField(c, f.Item1, f.Item2);
+		});
+	}
+
+	[Fact]
+	public void J21_Level109FinishStoresThePercentAndTheMenuShowsItAndUnlocksTheNext()
+	{
+		RegisterLoading();
+		RegisterMainMenu();
+		PlayerPrefs.SetInt("Level108", 50);
+		var l = new LevelScene(s =>
+		{
+			s.camera.AddComponent<CameraFollow>();
+			GameObject platform = new GameObject("Platform", typeof(AudioSource));
+			LevelScene.Add<LiftHorizontal>(platform, ("minDistance", -20f), ("maxDistance", 20f));
+			LevelScene.Add<Level109Finish>(new GameObject("Level109Finish"), ("platform", platform.transform));
+			GameObject ground = new GameObject("Ground", typeof(BoxCollider2D));
+			ground.layer = LayerMask.NameToLayer("Ground");
+			ground.transform.position = new Vector3(16, -29.5f, 0);
+			ground.GetComponent<BoxCollider2D>().size = new Vector2(10, 1);
+			s.player1.transform.position = new Vector3(16, -28, 0);
+			s.panel.killsMax = 2;
+			s.panel.GetComponent<ScorePanel>().scoreKills = 1;
+		}, "Level109");
+		EngineHost.Frames(3);
+		Assert.True(l.finish.oneTime && BlockInputs.blockInputs);
+		Assert.Equal(75, PlayerPrefs.GetInt("Level109"));
+
+		EngineHost.Run(5);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.False(BlockInputs.blockInputs);
+		EngineHost.Tap(KeyCode.Return);
+		Assert.Equal("75%", levelsText[9].text);
+		Assert.True(levels[10].interactable);
+		Assert.False(levels[11].interactable);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
+	public void J22_SteamMergesLevelProgressBothWaysAndAwardsMedalsAndAchievementsOnce()
+	{
+		for (int i = 1; i < 12; i++) PlayerPrefs.SetInt("Level1" + i.ToString("00"), 100);
+		PlayerPrefs.SetInt("Level103", 60);
+		PlayerPrefs.SetInt("Level104", 0);
+		SteamUserStats.SetStat("manipulated_level104", 80);
+		SteamStatsAndAchievements stats = null;
+		var l = new LevelScene(s =>
+		{
+			new GameObject("Steam").AddComponent<SteamManager>();
+			GameObject go = new GameObject("Stats", typeof(AudioSource));
+			go.tag = "SteamStatsAndAchievements";
+			go.audio.clip = AudioClip.Create("achievement", 1);
+			stats = go.AddComponent<SteamStatsAndAchievements>();
+		}, "Level103");
+		EngineHost.Frames(2);
+		Assert.Equal(80, PlayerPrefs.GetInt("Level104"));
+		Assert.True(SteamUserStats.GetStat("manipulated_level103", out int stat) && stat == 60);
+		Assert.Equal(new[] { true, false, false }, new[] { 5, 6, 7 }.Select(Achieved));
+
+		l.finish.FinishLevel(0);
+		EngineHost.Run(1.1f);
+		Assert.Equal(100, PlayerPrefs.GetInt("Level103"));
+		Assert.True(SteamUserStats.GetStat("manipulated_level103", out stat) && stat == 100);
+		Assert.Equal(new[] { true, true, false }, new[] { 5, 6, 7 }.Select(Achieved));
+
+		stats.BlackBeard();
+		Assert.True(Achieved(2) && stats.audio.isPlaying);
+		stats.audio.Stop();
+		stats.BlackBeard();
+		Assert.False(stats.audio.isPlaying);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	static bool Achieved(int n)
+	{
+		SteamUserStats.GetAchievement("manipulated_ach" + n, out bool got);
+		return got;
 	}
 }
