@@ -47,8 +47,8 @@ public static class Program
 			string old;
 			if (!shown.TryGetValue(t.Key, out old) || old != t.Value) Console.WriteLine("  " + Path(t.Key.transform) + ": \"" + t.Value + "\"");
 		}
-		foreach (var t in shown.Keys.Where(t => !now.ContainsKey(t)))
-			if (t != null) Console.WriteLine("  " + Path(t.transform) + " (hidden)");
+		var gone = shown.Keys.Where(t => t != null && !now.ContainsKey(t)).Select(t => Path(t.transform)).ToList();
+		if (gone.Count > 0) Console.WriteLine("  hidden: " + string.Join(", ", gone));
 		shown = now;
 		var es = UnityEngine.EventSystems.EventSystem.current;
 		string sel = es == null || es.currentSelectedGameObject == null ? "-" : Describe(es.currentSelectedGameObject);
