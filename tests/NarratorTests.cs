@@ -29,14 +29,6 @@ public class NarratorTests : EngineTest
 		{
 			subtitles = Subtitles();
 			EngineHost.SetField(EngineHost.GetField<GameObject>(l.panel, "dialogue").GetComponent<Dialogue>(), "chapter2", Clips(2, 3, 1, 1, 1, 1, 4, 1, 1));
-			l.camera.AddComponent<BlurEffect>();
-			GameObject menu = new GameObject("Pauser", typeof(AudioSource));
-			GameObject operation = LevelScene.Child(menu, "Operation", Vector3.zero);
-			operation.SetActive(false);
-			LevelScene.Add<Pauser>(menu, ("uiPauser", LevelScene.Child(menu, "Menu", Vector3.zero)), ("uiOperationPanel", operation),
-				("uiText", LevelScene.UiText(menu, "Paused")), ("uiContinue", LevelScene.UiButton(menu, "Continue", null)),
-				("eventSystem", l.eventSystem), ("Buttons", menu.AddComponent<Buttons>()));
-			l.panel.pauser = menu;
 			new GameObject("StartPosition", typeof(StartPosition)).tag = "StartPosition";
 
 			GameObject doorGo = new GameObject("Door", typeof(AudioSource), typeof(Sound2D));
