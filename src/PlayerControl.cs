@@ -37,6 +37,8 @@ public class PlayerControl : MonoBehaviour
 
 	[SerializeField]
 	private AudioClip[] jumpClips;
+	[SerializeField]
+	private Rigidbody2D rocket;
 
 	private float lastPosition;
 	private bool up = false;
@@ -106,6 +108,12 @@ public class PlayerControl : MonoBehaviour
 			// jump is set in Update and consumed in FixedUpdate, so a press is not lost between
 			// physics steps.
 			jump = true;
+		}
+		// The girl's shot flies along her facing, as a tower's rocket does.
+		if(!BlockInputs.blockInputs && !ghost && OperationController.playerActions.Shot.WasPressed)
+		{
+			Rigidbody2D instance = Instantiate(rocket, frontCheck1.position, Quaternion.Euler(0, 0, facingRight ? 0 : 180)) as Rigidbody2D;
+			instance.velocity = new Vector2(facingRight ? 15 : -15, 0);
 		}
 		
 		if(PlayerHealth.health > 0)

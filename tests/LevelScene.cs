@@ -65,22 +65,24 @@ public class LevelScene
 		Child(p, "FrontCheck1", new Vector3(0.6f, 0.3f, 0));
 		Child(p, "FrontCheck2", new Vector3(0.6f, -0.3f, 0));
 		Child(p, "Body", Vector3.zero).AddComponent<Animator>();
-		Add<PlayerControl>(p, ("ghost", tag == "Player2"), ("jumpClips", new[] { AudioClip.Create("jump", 0.3f) }));
+		Add<PlayerControl>(p, ("ghost", tag == "Player2"), ("jumpClips", new[] { AudioClip.Create("land", 0.3f), AudioClip.Create("jump", 0.3f) }));
 		p.SetActive(active);
 		return p;
 	}
 
 	void BuildAll(Action<LevelScene> extra)
 	{
-		camera = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener));
+		camera = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener), typeof(CameraFollow));
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
 
 		player1 = Player("Player1", "Player", true);
 		Add<PlayerHealth>(player1, ("health", 5));
-		Add<BombDrop>(player1, ("bombCount", 3));
-		Add<GhostButton>(player1);
+		Add<BombDrop>(player1, ("bombCount", 3), ("bomb", Explosive<Bomb>("Bomb")));
+		Add<GhostButton>(player1, ("ghostExplosion", Prefab("GhostExplosion")));
+		EngineHost.SetField(player1.GetComponent<PlayerControl>(), "rocket", Explosive<Rocket>("Rocket").GetComponent<Rigidbody2D>());
 		player2 = Player("Player2", "Player2", false);
+		Add<PlayerHealth>(player2, ("health", 5));
 
 		GameObject es = new GameObject("EventSystem");
 		eventSystem = es.AddComponent<EventSystem>();
@@ -127,6 +129,18 @@ public class LevelScene
 		panel.player2 = player2;
 
 		if (extra != null) extra(this);
+	}
+
+	/// <summary>A prefab of a bomb, a dynamite or a rocket (its collider a trigger) with its explosion.</summary>
+	public static GameObject Explosive<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name, typeof(Rigidbody2D), typeof(CircleCollider2D));
+		bool rocket = typeof(T) == typeof(Rocket);
+		go.layer = rocket ? 0 : 8;
+		go.tag = name;
+		go.GetComponent<Collider2D>().isTrigger = rocket;
+		Add<T>(go, ("explosion", Prefab("Explosion")));
+		return EngineHost.Prefab(go);
 	}
 
 	static GameObject DialoguePrefab()
