@@ -11,7 +11,7 @@ public class Rocket : MonoBehaviour
 	[SerializeField]
 	private GameObject explosion;
 	[SerializeField]
-	private float lifeTime = 3f;
+	private float lifeTime = 5f;
 
 	void Start ()
 	{

@@ -325,4 +325,28 @@ public class PlayerTests : EngineTest
 		Assert.Equal(10, health.health);
 		Assert.Empty(EngineHost.errors);
 	}
+
+	[Fact]
+	public void AnEnemyTouchStrikesTheGirlOnceASecondAndSparesTheGhost()
+	{
+		Blind blind = null;
+		var level = new L(l => blind = Blind(new Vector3(1, 0, 0)).GetComponent<Blind>());
+		PlayerHealth health = level.player1.GetComponent<PlayerHealth>();
+		Collision2D touch = new Collision2D(blind.GetComponent<Collider2D>());
+		EngineHost.Frames(2);
+
+		level.player1.SendMessage("OnCollisionEnter2D", touch);
+		level.player1.SendMessage("OnCollisionEnter2D", touch);
+		Assert.Equal(4, health.health);
+		Assert.True(blind.GetComponentInChildren<Animator>().IsTriggered("Light"));
+		EngineHost.Run(1.1f);
+		level.player1.SendMessage("OnCollisionEnter2D", touch);
+		Assert.Equal(3, health.health);
+
+		EngineHost.Tap(KeyCode.G);
+		EngineHost.Frame();
+		level.player2.SendMessage("OnCollisionEnter2D", touch);
+		Assert.Equal(5, level.player2.GetComponent<PlayerHealth>().health);
+		Assert.Empty(EngineHost.errors);
+	}
 }
