@@ -12,7 +12,6 @@ public class PlayerHealth : MonoBehaviour
 	[SerializeField]
 	private float unavailableTime = 1f;
 
-	private int startHealth;
 	private Animator anim;
 	private KillTriggerMain killTriggerMain;
 
@@ -23,7 +22,6 @@ public class PlayerHealth : MonoBehaviour
 
 	void Start ()
 	{
-		startHealth = health;
 		// The ghost (player2) is never hurt.
 		available = tag == "Player";
 	}
@@ -78,7 +76,7 @@ public class PlayerHealth : MonoBehaviour
 
 	/// <summary>
 	/// As KillTrigger does for hazards: the ghost is brought back to a dead body first, then the girl
-	/// is reborn at the active checkpoint with her starting health, or the death panel opens.
+	/// is reborn at the active checkpoint, or the death panel opens.
 	/// </summary>
 	void Death (Panel panel, bool reborn)
 	{
@@ -89,7 +87,6 @@ public class PlayerHealth : MonoBehaviour
 		}
 		if (reborn)
 		{
-			health = startHealth;
 			available = true;
 			panel.Checkpoint.PreStartReborn();
 		}
