@@ -239,4 +239,77 @@ public class LevelPuzzleTests : EngineTest
 		Assert.False(door.onDuty);
 		Assert.Empty(EngineHost.errors);
 	}
+
+	static GameObject[] Animated(int n)
+	{
+		GameObject[] a = new GameObject[n];
+		for (int i = 0; i < n; i++) a[i] = new GameObject("Ball" + i, typeof(Animation));
+		return a;
+	}
+
+	[Fact]
+	public void J27_Level105_CeilingButtonTableCapsuleAndTubesDiceLimitsCode6712RaisesTheTube()
+	{
+		SpriteRenderer table = null, button = null;
+		Sprite[] tables = { Sprite.Create("t0"), Sprite.Create("t1"), Sprite.Create("t2") };
+		GameObject[] capsuleBalls = Animated(0), tubeBalls = capsuleBalls;
+		Rigidbody2D dice1 = null, dice2 = null;
+		GameObject obstacle = null;
+		Animator tube2 = null;
+		Stand codeStand = null;
+		var level = new LevelScene(l =>
+		{
+			Follow(l);
+			table = new GameObject("Table").AddComponent<SpriteRenderer>();
+			button = LevelScene.Add<Level105ButtonCeiling>(new GameObject("Button", typeof(SpriteRenderer), typeof(AudioSource)), ("TableSprites", tables),
+				("TableSpriteRenderer", table), ("ButtonSprites", new[] { Sprite.Create("up"), Sprite.Create("down") })).GetComponent<SpriteRenderer>();
+			MakeCutout(10, LevelScene.Add<Level105Capsule>(new GameObject("Capsule", typeof(AudioSource)), ("capsuleBall", capsuleBalls = Animated(4))).gameObject);
+			MakeCutout(20, LevelScene.Add<Level105Tube1>(new GameObject("Tube1", typeof(AudioSource)), ("TubeBall", tubeBalls = Animated(3))).gameObject);
+			dice1 = Body("Dice1", -10);
+			dice2 = Body("Dice2", 20);
+			obstacle = new GameObject("Obstacle2");
+			LevelScene.Add<Level105Controller>(new GameObject("Controller"), ("dice1", dice1.gameObject), ("dice2", dice2.gameObject),
+				("obstacle2", obstacle), ("lift", MakeLift(60, 2)));
+			tube2 = new GameObject("Tube2", typeof(AudioSource), typeof(Level105Tube2)).AddComponent<Animator>();
+			GameObject action = At(LevelScene.Add<CameraAction>(new GameObject("CameraAction"), ("useObject", tube2.gameObject)), -40).gameObject;
+			codeStand = MakeStand(-20, action, "6712");
+		}, "Level105");
+		EngineHost.Frame();
+		button.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(dice1.collider2D));
+		Assert.Null(table.sprite);
+		button.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(level.player1.collider2D));
+		Assert.Equal(tables[0], table.sprite);
+		EngineHost.Run(0.2f);
+		button.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(level.player1.collider2D));
+		Assert.Equal(tables[1], table.sprite);
+
+		UseAt(level, 10);
+		EngineHost.Run(0.4f);
+		Assert.True(capsuleBalls[0].animation.isPlaying);
+		Assert.False(capsuleBalls[3].animation.isPlaying);
+		UseAt(level, 20);
+		EngineHost.Run(1.5f);
+		Assert.All(capsuleBalls, b => Assert.True(b.animation.isPlaying));
+		Assert.All(tubeBalls, b => Assert.True(b.animation.isPlaying));
+
+		dice1.velocity = new Vector2(6, 0);
+		dice2.velocity = new Vector2(6, 0);
+		EngineHost.Run(1);
+		Assert.False(obstacle.activeSelf);
+		Assert.Equal(-6.54f, dice1.transform.position.x, 2);
+		Assert.Equal(23.74f, dice2.transform.position.x, 2);
+		dice1.velocity = new Vector2(-30, 0);
+		EngineHost.Run(0.6f);
+		dice1.velocity = new Vector2(10, 0);
+		EngineHost.Run(0.5f);
+		Assert.Equal(-21.82f, dice1.transform.position.x, 2);
+
+		Code(level, codeStand, "6721");
+		EngineHost.Run(1);
+		Assert.False(tube2.IsTriggered("Up"));
+		Code(level, codeStand, "6712");
+		EngineHost.Run(1);
+		Assert.True(tube2.IsTriggered("Up"));
+		Assert.Empty(EngineHost.errors);
+	}
 }
