@@ -15,12 +15,12 @@ public class Level101Tests : EngineTest
 		return LevelScene.Child(parent.gameObject, name, new Vector3(0, y, 0)).transform;
 	}
 
-	static GameObject Puppet(bool prefab)
+	static GameObject Puppet()
 	{
 		GameObject p = new GameObject("Puppet");
 		p.tag = "Puppet";
 		LevelScene.Child(p, "Flare", Vector3.zero).AddComponent<LensFlare>();
-		return prefab ? EngineHost.Prefab(p) : p;
+		return p;
 	}
 
 	[Fact]
@@ -38,17 +38,15 @@ public class Level101Tests : EngineTest
 			l.camera.AddComponent<Animator>();
 			LevelScene.Add<CameraFollow>(l.camera, ("max", new Vector2(200, 60)), ("min", new Vector2(-200, -60)));
 			platform = Add<Lift>("Platform", ("Speed", 1f));
-			LevelScene.Add<Sound2D>(platform.gameObject, ("maxVolume", 1f), ("workDistance", 5f), ("echoDistance", 10f));
+			LevelScene.Add<Sound2D>(platform.gameObject, ("maxVolume", 1f));
 
-			GameObject guideRoot = new GameObject("Guide");
-			HelperGuidePoint point = LevelScene.Add<HelperGuidePoint>(LevelScene.Child(guideRoot, "Point", Vector3.zero),
-				("StopPosition", new[] { new Vector3(-3, 3, 0), new Vector3(16, 3, 0), Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero }), ("lift", platform));
-			guide = LevelScene.Child(guideRoot, "Helper", new Vector3(20, 20, 0)).AddComponent<Animator>();
-			HelperGuide helper = LevelScene.Add<HelperGuide>(guide.gameObject, ("point", point.transform), ("head", Part(guide, "Head", 0)),
-				("turbine", Part(guide, "Turbine", 0)), ("door", Part(guide, "Door", 0)));
-			hint = LevelScene.UiText(guideRoot, "Hint");
-			LevelScene.Add<HelperOperation>(guideRoot.AddComponent<AudioSource>().gameObject, ("image", LevelScene.Child(guideRoot, "Image", Vector3.zero).AddComponent<SpriteRenderer>()),
-				("text", hint), ("HelperGuide", helper), ("HelperGuidePoint", point), ("controllerPositive", new Sprite[6]), ("controllerNegative", new Sprite[6]));
+			GameObject g = new GameObject("Guide", typeof(AudioSource));
+			HelperGuidePoint point = LevelScene.Add<HelperGuidePoint>(LevelScene.Child(g, "Point", Vector3.zero), ("lift", platform),
+				("StopPosition", new[] { new Vector3(-3, 3, 0), new Vector3(16, 3, 0), Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero }));
+			guide = LevelScene.Child(g, "Helper", new Vector3(20, 20, 0)).AddComponent<Animator>();
+			HelperGuide helper = LevelScene.Add<HelperGuide>(guide.gameObject, ("point", point.transform), ("head", Part(guide, "Head", 0)), ("turbine", Part(guide, "Turbine", 0)));
+			LevelScene.Add<HelperOperation>(g, ("image", LevelScene.Child(g, "Image", Vector3.zero).AddComponent<SpriteRenderer>()), ("text", hint = LevelScene.UiText(g, "Hint")),
+				("HelperGuide", helper), ("HelperGuidePoint", point), ("controllerPositive", new Sprite[6]), ("controllerNegative", new Sprite[6]));
 
 			Leaf leaf = Add<Leaf>("Leaf", ("Lift", platform), ("SpriteRenderer", new GameObject("LeafLight").AddComponent<SpriteRenderer>()));
 			foreach (string side in new[] { "Left", "Right" })
@@ -57,21 +55,21 @@ public class Level101Tests : EngineTest
 				EngineHost.SetField(leaf, "leave" + side + "Top", Part(leaf, side + "Top", 0));
 				EngineHost.SetField(leaf, "leave" + side + "Collider", Part(leaf, side + "Collider", 0.84f).gameObject.AddComponent<AudioSource>().transform);
 			}
-			GameObject hatchBox = new GameObject("Hatch0");
-			Hatch0 hatch0 = LevelScene.Add<Hatch0>(hatchBox, ("indicator", hatchBox.AddComponent<SpriteRenderer>()), ("Indicators", new[] { Sprite.Create("i0"), Sprite.Create("i1") }));
-			LevelScene.Add<Lift>(LevelScene.Child(hatchBox, "Lift", Vector3.zero).AddComponent<AudioSource>().gameObject, ("Speed", 1f), ("maxDistance", 2f));
+			GameObject h = new GameObject("Hatch0");
+			Hatch0 hatch0 = LevelScene.Add<Hatch0>(h, ("indicator", h.AddComponent<SpriteRenderer>()), ("Indicators", new Sprite[2]));
+			LevelScene.Add<Lift>(LevelScene.Child(h, "Lift", Vector3.zero).AddComponent<AudioSource>().gameObject, ("Speed", 1f), ("maxDistance", 2f));
 			Hatch hatch1 = LevelScene.Add<Hatch>(new GameObject("Hatch1", typeof(AudioSource), typeof(Animator)), ("onObjects", new GameObject[0]));
 			GameObject sides = new GameObject("Sides");
 			Buttons buttons = new GameObject("Buttons").AddComponent<Buttons>();
-			GameObject pauser = new GameObject("Pauser", typeof(AudioSource));
-			LevelScene.Add<Pauser>(pauser, ("uiText", LevelScene.UiText(pauser, "Paused")), ("uiOperationPanel", new GameObject("Operation")), ("Buttons", buttons));
+			Pauser pauser = Add<Pauser>("Pauser", ("uiOperationPanel", new GameObject("Operation")), ("Buttons", buttons));
+			EngineHost.SetField(pauser, "uiText", LevelScene.UiText(pauser.gameObject, "Paused"));
 			Level101Controller3 c3 = Add<Level101Controller3>("Controller3", ("Buttons", buttons), ("platform", platform), ("sides", sides), ("Hatch0", hatch0),
-				("Hatch1", hatch1), ("animatorController", new RuntimeAnimatorController()), ("puppet", Puppet(true)), ("Leaf", leaf), ("LeafSprites", new SpriteRenderer[0]));
-			Level101Camera cam = Add<Level101Camera>("Level101Camera", ("Level101Controller3", c3), ("platform", platform));
-			Puppet(false);
-			Add<Level101Controller>("Controller", ("Pauser", pauser.GetComponent<Pauser>()), ("Buttons", buttons), ("Hatch0", hatch0), ("Hatch1", hatch1),
-				("platform", platform), ("sides", sides), ("gameMusic", LevelScene.Prefab("GameMusic", typeof(AudioSource), typeof(GameMusic))), ("Level101Camera", cam),
-				("LeafSprites", new SpriteRenderer[0]), ("Leaf", leaf), ("platformLight", new GameObject("PlatformLight").AddComponent<SpriteRenderer>()));
+				("Hatch1", hatch1), ("animatorController", new RuntimeAnimatorController()), ("puppet", EngineHost.Prefab(Puppet())), ("Leaf", leaf), ("LeafSprites", new SpriteRenderer[0]));
+			Puppet();
+			Add<Level101Controller>("Controller", ("Pauser", pauser), ("Buttons", buttons), ("Hatch0", hatch0), ("Hatch1", hatch1), ("platform", platform), ("sides", sides),
+				("gameMusic", LevelScene.Prefab("GameMusic", typeof(AudioSource), typeof(GameMusic))), ("LeafSprites", new SpriteRenderer[0]), ("Leaf", leaf),
+				("Level101Camera", Add<Level101Camera>("Level101Camera", ("Level101Controller3", c3), ("platform", platform))),
+				("platformLight", new GameObject("PlatformLight").AddComponent<SpriteRenderer>()));
 		}, "Level101");
 		Rigidbody2D girl = level.player1.rigidbody2D;
 		EngineHost.Run(59.9f);
@@ -83,10 +81,11 @@ public class Level101Tests : EngineTest
 		Assert.Null(GameObject.FindGameObjectWithTag("Puppet"));
 		Assert.Equal(new Vector3(0, 1.025f, 0), girl.transform.position);
 		Assert.True(guide.IsTriggered("Open"));
-		Assert.Equal(OperationController.playerActions.Left.Bindings[0].Name + ", " + OperationController.playerActions.Right.Bindings[0].Name, hint.text);
+		var keys = OperationController.playerActions;
+		Assert.Equal(keys.Left.Bindings[0].Name + ", " + keys.Right.Bindings[0].Name, hint.text);
 		girl.transform.position = new Vector3(15, 1, 0);
 		EngineHost.Frames(2);
-		Assert.Equal(OperationController.playerActions.Jump.Bindings[0].Name, hint.text);
+		Assert.Equal(keys.Jump.Bindings[0].Name, hint.text);
 
 		girl.transform.position = new Vector3(-2, 1.5f, 0);
 		EngineHost.Run(6);
