@@ -11,7 +11,9 @@ public class CameraTests : EngineTest
 		Lift lift = null;
 		var level = new LevelScene(l =>
 		{
-			follow = LevelScene.Add<CameraFollow>(l.camera, ("max", new Vector2(30, 10)), ("min", new Vector2(-30, -10)));
+			follow = l.camera.GetComponent<CameraFollow>();
+			EngineHost.SetField(follow, "max", new Vector2(30, 10));
+			EngineHost.SetField(follow, "min", new Vector2(-30, -10));
 			l.camera.AddComponent<CameraSmoothController>();
 			lift = LevelScene.Add<Lift>(new GameObject("Lift", typeof(AudioSource)), ("Speed", 2f), ("maxDistance", 4f));
 			GameObject a = new GameObject("CameraAction");

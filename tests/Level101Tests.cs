@@ -34,9 +34,9 @@ public class Level101Tests : EngineTest
 		Animator guide = null;
 		var level = new LevelScene(l =>
 		{
-			LevelScene.Add<PlayerHealth>(l.player2, ("health", 5));
 			l.camera.AddComponent<Animator>();
-			LevelScene.Add<CameraFollow>(l.camera, ("max", new Vector2(200, 60)), ("min", new Vector2(-200, -60)));
+			EngineHost.SetField(l.camera.GetComponent<CameraFollow>(), "max", new Vector2(200, 60));
+			EngineHost.SetField(l.camera.GetComponent<CameraFollow>(), "min", new Vector2(-200, -60));
 			platform = Add<Lift>("Platform", ("Speed", 1f));
 			LevelScene.Add<Sound2D>(platform.gameObject, ("maxVolume", 1f));
 
@@ -60,9 +60,8 @@ public class Level101Tests : EngineTest
 			LevelScene.Add<Lift>(LevelScene.Child(h, "Lift", Vector3.zero).AddComponent<AudioSource>().gameObject, ("Speed", 1f), ("maxDistance", 2f));
 			Hatch hatch1 = LevelScene.Add<Hatch>(new GameObject("Hatch1", typeof(AudioSource), typeof(Animator)), ("onObjects", new GameObject[0]));
 			GameObject sides = new GameObject("Sides");
-			Buttons buttons = new GameObject("Buttons").AddComponent<Buttons>();
-			Pauser pauser = Add<Pauser>("Pauser", ("uiOperationPanel", new GameObject("Operation")), ("Buttons", buttons));
-			EngineHost.SetField(pauser, "uiText", LevelScene.UiText(pauser.gameObject, "Paused"));
+			Buttons buttons = l.buttons;
+			Pauser pauser = l.pauser;
 			Level101Controller3 c3 = Add<Level101Controller3>("Controller3", ("Buttons", buttons), ("platform", platform), ("sides", sides), ("Hatch0", hatch0),
 				("Hatch1", hatch1), ("animatorController", new RuntimeAnimatorController()), ("puppet", EngineHost.Prefab(Puppet())), ("Leaf", leaf), ("LeafSprites", new SpriteRenderer[0]));
 			Puppet();

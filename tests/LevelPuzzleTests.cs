@@ -41,7 +41,8 @@ public class LevelPuzzleTests : EngineTest
 
 	static void Follow(LevelScene l)
 	{
-		LevelScene.Add<CameraFollow>(l.camera, ("max", new Vector2(100, 100)), ("min", new Vector2(-100, -100)));
+		EngineHost.SetField(l.camera.GetComponent<CameraFollow>(), "max", new Vector2(100, 100));
+		EngineHost.SetField(l.camera.GetComponent<CameraFollow>(), "min", new Vector2(-100, -100));
 	}
 
 	static void UseAt(LevelScene l, float x)
