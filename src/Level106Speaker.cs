@@ -1,11 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// Speaker worked through a cutout.
+/// Speaker worked through a cutout: each Use switches its sound on or off.
 /// </summary>
 public class Level106Speaker : MonoBehaviour
 {
+	[HideInInspector]
+	public bool on;
+
 	public void Use ()
 	{
+		on = !on;
+		if (on)
+			audio.Play ();
+		else
+			audio.Stop ();
 	}
 }

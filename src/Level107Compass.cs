@@ -1,11 +1,28 @@
 using UnityEngine;
 
 /// <summary>
-/// Compass worked through a cutout.
+/// Compass worked through a cutout: each Use switches it on or off (its animator's "On" and its
+/// sound).
 /// </summary>
 public class Level107Compass : MonoBehaviour
 {
+	[HideInInspector]
+	public bool on;
+
+	private Animator anim;
+
+	void Start ()
+	{
+		anim = GetComponent<Animator> ();
+	}
+
 	public void Use ()
 	{
+		on = !on;
+		anim.SetBool ("On", on);
+		if (on)
+			audio.Play ();
+		else
+			audio.Stop ();
 	}
 }
