@@ -1,0 +1,164 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The puzzles of levels 106 to 110, played through each level's own scripts.</summary>
+public class PuzzleTests : EngineTest
+{
+	LevelScene level;
+
+	/// <summary>An object with a sprite and a sound whose clip lasts <c>len</c> seconds.</summary>
+	static GameObject Obj(string name, float x, float y = 0, float len = 5)
+	{
+		GameObject go = new GameObject(name, typeof(SpriteRenderer), typeof(AudioSource));
+		go.transform.position = new Vector3(x, y, 0);
+		go.audio.clip = AudioClip.Create(name, len);
+		go.audio.playOnAwake = false;
+		return go;
+	}
+
+	static Stand StandAt(float x, GameObject use, string answer = null)
+	{
+		Stand s = LevelScene.Add<Stand>(Obj("Stand", x), ("Colors", new Sprite[0]), ("keyPadMode", answer != null));
+		s.useObject = use;
+		s.keyPadAnswer = answer;
+		return s;
+	}
+
+	/// <summary>Puts the girl at (x, y) and presses Use there.</summary>
+	void UseAt(float x, float y = 0)
+	{
+		level.player1.transform.position = new Vector3(x, y, 0);
+		EngineHost.Frame();
+		EngineHost.Tap(KeyCode.E);
+	}
+
+	void Keys(params KeyCode[] keys)
+	{
+		foreach (KeyCode k in keys) EngineHost.Tap(k);
+	}
+
+	static Color[] Colors(int n)
+	{
+		return Enumerable.Range(0, n).Select(i => new Color(i / 10f, 0, 0)).ToArray();
+	}
+
+	[Fact]
+	public void J28_Level106FountainsDrumLightSwitchAndCodes()
+	{
+		GameObject pool = null, speakerGo = null, drum = null, cameraActionGo = null;
+		Level106DrumLight drumLight = null;
+		Level106LightSwitch lightSwitch = null;
+		Lift lift = null;
+		FountainController[] fountains = new FountainController[5];
+		level = new LevelScene(l =>
+		{
+			l.camera.AddComponent<CameraFollow>();
+			pool = Obj("Fountains", 5, -17, 10);
+			Level106Fountains f = pool.AddComponent<Level106Fountains>();
+			for (int i = 0; i < 5; i++)
+			{
+				GameObject fc = Obj("Fountain" + i, i, -17);
+				fc.AddComponent<ParticleSystem>();
+				fc.AddComponent<Sound2D>();
+				GameObject push = LevelScene.Child(fc, "Push", Vector3.zero);
+				push.SetActive(false);
+				fountains[i] = LevelScene.Add<FountainController>(fc, ("FountainParticle", fc.GetComponent<ParticleSystem>()), ("FountainScript", push));
+				EngineHost.SetField(f, "FountainController" + (i + 1), fountains[i]);
+			}
+
+			speakerGo = Obj("Speaker", 70);
+			speakerGo.AddComponent<Level106Speaker>();
+			GameObject cutoutGo = Obj("Cutout", 60);
+			cutoutGo.AddComponent<Animator>();
+			Cutout cutout = LevelScene.Add<Cutout>(cutoutGo, ("ObjectsOn", new GameObject[0]));
+			cutout.useObject = speakerGo;
+			GameObject lightGo = Obj("DrumLight", 50, 3);
+			drumLight = LevelScene.Add<Level106DrumLight>(lightGo, ("lightBack", Obj("LightBack", 50, 3).GetComponent<SpriteRenderer>()),
+				("colors", Colors(7)), ("colorsBack", Colors(7)), ("Cutout", cutout));
+			drum = Obj("Drum", 50);
+			LevelScene.Add<JumpOn>(drum, ("anim", drum.AddComponent<Animator>()), ("boom", AudioClip.Create("boom", 1)), ("Level106DrumLight", drumLight));
+
+			GameObject switchGo = Obj("LightSwitch", 30);
+			switchGo.AddComponent<Sound2D>().enabled = false;
+			switchGo.AddComponent<TvFlashing>().enabled = false;
+			lightSwitch = LevelScene.Add<Level106LightSwitch>(switchGo, ("colors", Colors(8)));
+			StandAt(30, switchGo);
+
+			cameraActionGo = new GameObject("CameraAction");
+			CameraAction action = cameraActionGo.AddComponent<CameraAction>();
+			Level106Controller shared = null;
+			foreach (var (digit, x) in new[] { ("0", 100f), ("1", 110f), ("3", 120f) })
+			{
+				GameObject b = Obj("Button" + digit, x);
+				Level106Controller c = LevelScene.Add<Level106Controller>(b, ("add", digit), ("tvLight", b.GetComponent<SpriteRenderer>()), ("CameraAction", action));
+				shared = shared ?? c;
+				EngineHost.SetField(c, "level106Controller", shared);
+				StandAt(x, b);
+			}
+
+			GameObject liftGo = Obj("Lift", 140);
+			lift = LevelScene.Add<Lift>(liftGo, ("changeDirection", true));
+			lift.maxDistance = 5;
+			StandAt(130, liftGo, "513");
+		}, "Level106");
+		EngineHost.Frames(2);
+
+		// The tune waits for the girl at the pool: elsewhere below, nothing plays.
+		level.player1.transform.position = new Vector3(15, -16, 0);
+		EngineHost.Run(2);
+		Assert.False(pool.audio.isPlaying);
+		level.player1.transform.position = new Vector3(5, -16, 0);
+		EngineHost.Run(1.3f);
+		Assert.True(pool.audio.isPlaying);
+		Assert.True(fountains[0].transform.Find("Push").gameObject.activeSelf);
+		Assert.False(fountains[2].transform.Find("Push").gameObject.activeSelf);
+		EngineHost.Run(10.5f);
+		Assert.True(pool.GetComponent<Level106Fountains>().singingDone);
+		Assert.False(fountains[2].gameObject.activeSelf);
+		Assert.Equal(-4.3f, fountains[0].transform.position.x, 3);
+
+		// Each jump on the drum turns its light one colour on (from 4); the cutout works the speaker on colour 3 only.
+		Collider2D girl = level.player1.GetComponent<Collider2D>();
+		for (int jump = 0; jump < 5; jump++)
+		{
+			drum.SendMessage("OnTriggerEnter2D", girl);
+			drum.SendMessage("OnTriggerExit2D", girl);
+		}
+		Assert.Equal(0.2f, drumLight.GetComponent<SpriteRenderer>().color.r, 3);
+		UseAt(60);
+		Assert.False(speakerGo.audio.isPlaying);
+		EngineHost.Run(1);
+		drum.SendMessage("OnTriggerEnter2D", girl);
+		Assert.True(drumLight.beenUsed);
+		UseAt(60);
+		Assert.True(speakerGo.audio.isPlaying);
+		EngineHost.Run(1);
+		UseAt(60);
+		Assert.False(speakerGo.audio.isPlaying);
+
+		// The light switch turns the lamp's colour and flicker on.
+		UseAt(30);
+		Assert.Equal(0.1f, lightSwitch.GetComponent<SpriteRenderer>().color.r, 3);
+		Assert.True(lightSwitch.GetComponent<TvFlashing>().enabled);
+		Assert.True(lightSwitch.GetComponent<Sound2D>().enabled);
+
+		// The digit buttons: 1-0-3-3 does nothing, 0-0-1-3 sends the camera to the CameraAction.
+		CameraFollow follow = level.camera.GetComponent<CameraFollow>();
+		foreach (float x in new[] { 110f, 100f, 120f, 120f }) UseAt(x);
+		Assert.Null(follow.trackingObject);
+		foreach (float x in new[] { 100f, 100f, 110f, 120f }) UseAt(x);
+		Assert.Same(cameraActionGo.transform, follow.trackingObject);
+
+		// Code 513 on the keypad works the lift; 514 is refused.
+		UseAt(130);
+		Keys(KeyCode.Alpha5, KeyCode.Alpha1, KeyCode.Alpha4, KeyCode.Return);
+		Assert.Equal("ACCESS DENIED", level.uiKeyPadText.text);
+		EngineHost.Run(1.1f);
+		Keys(KeyCode.Alpha5, KeyCode.Alpha1, KeyCode.Alpha3, KeyCode.Return);
+		EngineHost.Run(1.1f);
+		Assert.Equal("513", level.keyPad.lastEntered);
+		Assert.True(lift.liftMoving);
+		Assert.Empty(EngineHost.errors);
+	}
+}
