@@ -161,4 +161,113 @@ public class PuzzleTests : EngineTest
 		Assert.True(lift.liftMoving);
 		Assert.Empty(EngineHost.errors);
 	}
+
+	[Fact]
+	public void J29_Level107PlateHelmPirateAndMotorboat()
+	{
+		GameObject hologram = null, helmGo = null, boat = null, ship = null;
+		Lift anchor = null;
+		Stand helmStand = null;
+		Pilot pilot = null;
+		LiftHorizontal boatLift = null;
+		level = new LevelScene(l =>
+		{
+			l.camera.AddComponent<CameraFollow>();
+			l.panel.finish = new GameObject("Finish", typeof(Finish));
+			hologram = new GameObject("Hologram");
+			LevelScene.Add<Level107Floor>(Obj("Floor", 20), ("Level107Projector", LevelScene.Add<Level107Projector>(new GameObject("Projector"), ("hologram", hologram))));
+
+			GameObject stand = Obj("Helm", 40);
+			LevelScene.Child(stand, "Front", Vector3.zero);
+			helmGo = LevelScene.Child(stand, "Light", Vector3.zero);
+			helmGo.AddComponent<SpriteRenderer>();
+			helmGo.AddComponent<AudioSource>().clip = AudioClip.Create("helm", 100);
+			anchor = Obj("Anchor", 50).AddComponent<Lift>();
+			anchor.maxDistance = 5;
+			LevelScene.Add<Level107Helm>(helmGo, ("anchor", anchor), ("red", Sprite.Create("red")), ("green", Sprite.Create("green")));
+			helmStand = LevelScene.Add<Stand>(stand, ("Colors", new Sprite[0]));
+			helmStand.useObject = helmGo;
+
+			boat = Obj("Motorboat", 0, 0, 100);
+			LevelScene.Child(boat, "Anim", Vector3.zero).AddComponent<Animator>();
+			GameObject lift = Obj("Lift", 0);
+			lift.transform.parent = boat.transform;
+			boatLift = LevelScene.Add<LiftHorizontal>(lift, ("Collider", LevelScene.Child(boat, "Collider", Vector3.zero).transform));
+			boatLift.minDistance = -30;
+			boatLift.Speed = 10;
+			LevelScene.Add<LiftHorizontalCollider>(LevelScene.Child(boat, "Rider", Vector3.zero), ("LiftHorizontal", boatLift));
+			Level107Motorboat motorboat = LevelScene.Add<Level107Motorboat>(boat, ("boatBase", LevelScene.Child(boat, "Base", Vector3.zero).transform),
+				("boatCollider", boat.transform.Find("Collider")), ("BackgroundFan", new GameObject("Fan").AddComponent<BackgroundFan>()),
+				("lightObject", boat.GetComponent<SpriteRenderer>()), ("LightSprite", new[] { Sprite.Create("l0"), Sprite.Create("l1"), Sprite.Create("on") }));
+			GameObject ground = new GameObject("Ground", typeof(BoxCollider2D));
+			ground.layer = LayerMask.NameToLayer("Ground");
+			ground.GetComponent<BoxCollider2D>().size = new Vector2(100, 1);
+			ground.transform.position = new Vector3(0, -1, 0);
+
+			ship = Obj("Pirate", -6, -10);
+			ship.AddComponent<Rigidbody2D>();
+			GameObject body = LevelScene.Child(ship, "Body", Vector3.zero);
+			body.AddComponent<Animator>();
+			GameObject heal = LevelScene.Child(ship, "Heal", Vector3.zero);
+			heal.AddComponent<Renderer>();
+			pilot = LevelScene.Add<Pilot>(ship, ("head", body.AddComponent<SpriteRenderer>()), ("lightOn", new GameObject("Light")), ("heal", heal.AddComponent<ParticleSystem>()));
+			GameObject door = new GameObject("Door", typeof(Door));
+			door.SetActive(false);
+			GameObject shield = new GameObject("Shield");
+			LevelScene.Add<PirateController>(Obj("Fight", 0, -5), ("Door", door.GetComponent<Door>()), ("Pilot", pilot),
+				("BossHealth", new GameObject("BossHealth").AddComponent<BossHealth>()), ("shield", shield), ("shieldPrefab", shield), ("Level107Motorboat", motorboat));
+		}, "Level107");
+		EngineHost.Frames(2);
+
+		// The plate shows the hologram only while someone stands on it.
+		level.player1.transform.position = new Vector3(20.1f, 0.5f, 0);
+		EngineHost.Frames(2);
+		Assert.True(hologram.activeSelf);
+		level.player1.transform.position = new Vector3(22, 0.5f, 0);
+		EngineHost.Frames(2);
+		Assert.False(hologram.activeSelf);
+
+		// The helm: stopping the wheel at 1, 9, then 0 is wrong; 1, 2, 0 turns the light green and hands the stand to the anchor.
+		SpriteRenderer helmLight = helmGo.GetComponent<SpriteRenderer>();
+		UseAt(40);
+		foreach (int stop in new[] { 100, 190, -1, 360, 100, 280, -1 })
+		{
+			Assert.NotEqual("green", helmLight.sprite?.name);
+			if (stop == 360) { UseAt(40); continue; }
+			while (EngineHost.GetField<int>(helmGo.GetComponent<Level107Helm>(), "rotation") % 360 != (stop < 0 ? 0 : stop)) EngineHost.Frame();
+			if (stop > 0) EngineHost.Tap(KeyCode.E);
+			EngineHost.Frames(3);
+		}
+		EngineHost.Frames(3);
+		Assert.Equal("green", helmLight.sprite.name);
+		Assert.Same(anchor.gameObject, helmStand.useObject);
+		UseAt(40);
+		Assert.True(anchor.liftMoving);
+
+		// The ghost does not start the fight; the girl does. Ten hits kill the pilot, and the boat is armed 2 s later.
+		EngineHost.Run(1);
+		GameObject.Find("Fight").SendMessage("OnTriggerEnter2D", level.player2.GetComponent<Collider2D>());
+		Assert.False(ship.activeSelf);
+		level.player1.transform.position = new Vector3(5, 0, 0);
+		GameObject.Find("Fight").SendMessage("OnTriggerEnter2D", level.player1.GetComponent<Collider2D>());
+		Assert.True(ship.activeSelf);
+		EngineHost.Run(1);
+		for (int i = 0; i < 10; i++) pilot.Hurt();
+		EngineHost.Run(2.1f);
+		Assert.True(pilot.dead);
+		Assert.Equal(1, level.panel.GetComponent<ScorePanel>().scoreKills);
+		Assert.Equal("on", boat.GetComponent<SpriteRenderer>().sprite.name);
+
+		// The boat waits for the girl to stand on it, sets off 3 s later, and at the far left the level ends.
+		EngineHost.Run(3);
+		Assert.False(boatLift.liftMoving);
+		level.player1.transform.position = new Vector3(-2, 0, 0);
+		EngineHost.Run(3.2f);
+		Assert.True(boatLift.liftMoving);
+		level.player1.transform.position = new Vector3(-16, 0, 0);
+		EngineHost.Frames(2);
+		Assert.Equal(new Vector3(-19.6f, -21, 0), level.player1.transform.position);
+		Assert.False(level.camera.GetComponent<CameraFollow>().enabled);
+		Assert.Empty(EngineHost.errors);
+	}
 }
