@@ -25,6 +25,15 @@ public class PuzzleTests : EngineTest
 		return s;
 	}
 
+	static Cutout CutoutAt(float x, GameObject use)
+	{
+		GameObject go = Obj("Cutout", x);
+		go.AddComponent<Animator>();
+		Cutout c = LevelScene.Add<Cutout>(go, ("ObjectsOn", new GameObject[0]));
+		c.useObject = use;
+		return c;
+	}
+
 	/// <summary>Puts the girl at (x, y) and presses Use there.</summary>
 	void UseAt(float x, float y = 0)
 	{
@@ -69,10 +78,7 @@ public class PuzzleTests : EngineTest
 
 			speakerGo = Obj("Speaker", 70);
 			speakerGo.AddComponent<Level106Speaker>();
-			GameObject cutoutGo = Obj("Cutout", 60);
-			cutoutGo.AddComponent<Animator>();
-			Cutout cutout = LevelScene.Add<Cutout>(cutoutGo, ("ObjectsOn", new GameObject[0]));
-			cutout.useObject = speakerGo;
+			Cutout cutout = CutoutAt(60, speakerGo);
 			GameObject lightGo = Obj("DrumLight", 50, 3);
 			drumLight = LevelScene.Add<Level106DrumLight>(lightGo, ("lightBack", Obj("LightBack", 50, 3).GetComponent<SpriteRenderer>()),
 				("colors", Colors(7)), ("colorsBack", Colors(7)), ("Cutout", cutout));
@@ -268,6 +274,131 @@ public class PuzzleTests : EngineTest
 		EngineHost.Frames(2);
 		Assert.Equal(new Vector3(-19.6f, -21, 0), level.player1.transform.position);
 		Assert.False(level.camera.GetComponent<CameraFollow>().enabled);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
+	public void J30_Level108BoatTvsDetonatorVintageDropAndTable()
+	{
+		GameObject boat = null, controller = null, barricadeNew = null, barricadeOld = null, drop = null, table = null;
+		Tv[] tvs = new Tv[3];
+		Level108VintageSwitch vintage = null;
+		level = new LevelScene(l =>
+		{
+			l.camera.AddComponent<CameraFollow>();
+			boat = Obj("Motorboat", -30, -30, 100);
+			LevelScene.Child(boat, "Anim", Vector3.zero).AddComponent<Animator>();
+			LevelScene.Add<LiftHorizontal>(Obj("Lift", -30, -30), ("Collider", LevelScene.Child(boat, "Collider", Vector3.zero).transform)).transform.parent = boat.transform;
+			LevelScene.Add<Level108Motorboat>(boat, ("boatBase", boat.transform), ("boatCollider", boat.transform.Find("Collider")),
+				("BackgroundFan", LevelScene.Add<BackgroundFan>(new GameObject("Fan"), ("speed", 30f))), ("lightObject", boat.GetComponent<SpriteRenderer>()),
+				("LightSprite", new[] { Sprite.Create("l0"), Sprite.Create("l1") }));
+
+			Sprite[] digits = Enumerable.Range(0, 10).Select(i => Sprite.Create("" + i)).ToArray();
+			for (int i = 0; i < 3; i++)
+			{
+				tvs[i] = new GameObject("Tv" + i, typeof(Tv)).GetComponent<Tv>();
+				tvs[i].Sprites = digits;
+				LevelScene.Child(tvs[i].gameObject, "Number", Vector3.zero).AddComponent<SpriteRenderer>();
+			}
+			controller = Obj("Controller", 0);
+			barricadeNew = new GameObject("New");
+			barricadeOld = new GameObject("Old");
+			barricadeOld.SetActive(false);
+			Level108Controller c = LevelScene.Add<Level108Controller>(controller, ("Lift", Obj("Lift", 0, 50).AddComponent<Lift>()),
+				("CameraAction", new GameObject("CameraAction", typeof(CameraAction)).GetComponent<CameraAction>()),
+				("tv1", tvs[0]), ("tv2", tvs[1]), ("tv3", tvs[2]), ("Numbers", new SpriteRenderer[0]), ("barricadeNew", barricadeNew), ("barricadeOld", barricadeOld),
+				("bombExplosion", LevelScene.Prefab("Explosion")), ("bombCircle", LevelScene.Prefab("Circle")), ("BoomPos", new Vector3[4]));
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject light = Obj("Light" + i, 0, 5);
+				EngineHost.SetField(c, "light" + (i + 1), light.AddComponent<Level108DetonatorLight>());
+				StandAt(20 + 10 * i, LevelScene.Add<Level108StandTv>(Obj("StandTv", 0, 5), ("add1", i == 0 ? 1 : 0), ("add2", i == 0 ? 1 : 0), ("add3", i == 0 ? 1 : 0),
+					("tv1", tvs[0]), ("tv2", tvs[1]), ("tv3", tvs[2]), ("detLight", light.GetComponent<Level108DetonatorLight>()), ("level108Controller", c)).gameObject);
+			}
+			foreach (string n in new[] { "numberSprite1", "numberSprite2", "numberSprite3" })
+				EngineHost.SetField(c, n, Obj(n, 0, 5).GetComponent<SpriteRenderer>());
+			CutoutAt(10, controller);
+			StandAt(60, controller);
+
+			GameObject lines = new GameObject("Lines", typeof(Renderer));
+			vintage = LevelScene.Add<Level108VintageSwitch>(Obj("Switch", 80), ("Line1", lines), ("Line2", lines));
+			CutoutAt(80, vintage.gameObject);
+			drop = Obj("Drop", 90);
+			GameObject background = new GameObject("Background", typeof(Animator), typeof(AudioSource));
+			GameObject box = new GameObject("BombBoxDrop");
+			box.tag = "Trigger";
+			LevelScene.Add<Level108VintageDrop>(drop, ("Level108VintageSwitch", vintage), ("bombBoxDrop", EngineHost.Prefab(box)),
+				("Level108Background", background.AddComponent<Level108Background>()));
+			CutoutAt(90, drop);
+
+			table = Obj("Table", 120);
+			LevelScene.Add<Level108WoodFinish>(table, ("BombDrop", l.player1.GetComponent<BombDrop>()), ("tableAnim", table.AddComponent<Animator>()),
+				("screen", table.GetComponent<SpriteRenderer>()), ("Sprites", digits), ("bombExplosion", LevelScene.Prefab("Explosion")), ("bombCircle", LevelScene.Prefab("Circle")));
+		}, "Level108");
+		EngineHost.Frames(2);
+
+		// The boat ride stops its engine after 7.5 s and the fan slows down; its light blinks once the lift reaches -14.2.
+		Assert.True(boat.GetComponentInChildren<Animator>().IsTriggered("RunOn"));
+		EngineHost.Run(9);
+		Assert.True(boat.GetComponentInChildren<Animator>().IsTriggered("RunOff"));
+		Assert.InRange(Object.FindObjectOfType<BackgroundFan>().speed, 0.5f, 29);
+		Assert.False(boat.audio.isPlaying);
+		boat.GetComponentInChildren<LiftHorizontal>().transform.localPosition = new Vector3(-14.2f, 0, 0);
+		EngineHost.Frames(2);
+		Assert.Equal("l1", boat.GetComponent<SpriteRenderer>().sprite.name);
+
+		// Show mode (the cutout) shows 5-5-5 and locks the TVs; outside it, the stand adds one to each until 5-5-5 runs the CameraAction.
+		CameraFollow follow = level.camera.GetComponent<CameraFollow>();
+		UseAt(10);
+		UseAt(20);
+		Assert.Equal(0, tvs[0].number);
+		EngineHost.Run(1);
+		UseAt(10);
+		for (int i = 0; i < 5; i++) UseAt(20);
+		Assert.Equal(5, tvs[2].number);
+		Assert.NotNull(follow.trackingObject);
+
+		// Now each stand turns its detonator light; with three of four lit the detonator does nothing, with four it swaps the barricade.
+		for (int i = 0; i < 3; i++) UseAt(20 + 10 * i);
+		UseAt(60);
+		EngineHost.Run(1.2f);
+		Assert.True(barricadeNew.activeSelf);
+		UseAt(50);
+		UseAt(60);
+		EngineHost.Run(1.2f);
+		Assert.False(barricadeNew.activeSelf);
+		Assert.True(barricadeOld.activeSelf);
+		Assert.Equal(4, GameObject.FindObjectsOfType<Transform>().Count(t => t.name == "Explosion(Clone)"));
+
+		// The vintage switch: holding three bombs it snaps back to red; with none, the drop lays three bomb boxes and turns it red.
+		UseAt(80);
+		EngineHost.Run(0.5f);
+		Assert.True(vintage.red);
+		level.player1.GetComponent<BombDrop>().bombCount = 0;
+		EngineHost.Run(1);
+		UseAt(80);
+		EngineHost.Run(1);
+		Assert.False(vintage.red);
+		UseAt(90);
+		EngineHost.Run(1);
+		Assert.True(vintage.red);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Trigger").Length);
+
+		// The wood table lowers under the girl and takes a bomb (not other things): its screen, three blasts, bomb laying paused 3 s.
+		level.player1.transform.position = new Vector3(121, 1, 0);
+		GameObject bomb = new GameObject("Bomb", typeof(CircleCollider2D));
+		table.SendMessage("OnTriggerEnter2D", level.player2.GetComponent<Collider2D>());
+		Assert.Null(table.GetComponent<SpriteRenderer>().sprite);
+		bomb.tag = "Bomb";
+		table.SendMessage("OnTriggerEnter2D", bomb.GetComponent<Collider2D>());
+		EngineHost.Frame();
+		Assert.False(table.GetComponent<Animator>().GetBool("Up"));
+		Assert.Equal("1", table.GetComponent<SpriteRenderer>().sprite.name);
+		Assert.True(bomb == null);
+		Assert.False(level.player1.GetComponent<BombDrop>().allow);
+		EngineHost.Run(3.1f);
+		Assert.True(level.player1.GetComponent<BombDrop>().allow);
+		Assert.Equal(7, GameObject.FindObjectsOfType<Transform>().Count(t => t.name == "Explosion(Clone)"));
 		Assert.Empty(EngineHost.errors);
 	}
 }
