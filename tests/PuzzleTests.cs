@@ -25,6 +25,10 @@ public class PuzzleTests : EngineTest
 		return s;
 	}
 
+	static T Add<T>(GameObject go, params (string, object)[] f) where T : Component { return LevelScene.Add<T>(go, f); }
+
+	static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+
 	static Cutout CutoutAt(float x, GameObject use)
 	{
 		GameObject go = Obj("Cutout", x);
@@ -399,6 +403,113 @@ public class PuzzleTests : EngineTest
 		EngineHost.Run(3.1f);
 		Assert.True(level.player1.GetComponent<BombDrop>().allow);
 		Assert.Equal(7, GameObject.FindObjectsOfType<Transform>().Count(t => t.name == "Explosion(Clone)"));
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
+	public void J31_Level109SlotsCardsPowerDialsAndFinish()
+	{
+		Level109Cylinder[] slots = new Level109Cylinder[3];
+		GameObject[] dice = new GameObject[3];
+		Level109Card[] cards = new Level109Card[4];
+		Level109Stand slotStand = null;
+		Level109Power power = null;
+		GameObject symbol = null, bigAction = null, ground = null;
+		LiftHorizontal platform = null;
+		level = new LevelScene(l =>
+		{
+			l.camera.AddComponent<CameraFollow>();
+			l.panel.finish = new GameObject("Finish", typeof(Finish));
+			(symbol = new GameObject("Symbol")).SetActive(false);
+			for (int i = 2; i >= 0; i--)
+				slots[i] = Add<Level109Cylinder>(Obj("Cylinder" + i, 0), ("first", i == 0), ("slot", i < 2 ? slots[i + 1].gameObject : null));
+			for (int i = 0; i < 3; i++) { dice[i] = new GameObject("Dice", typeof(Rigidbody2D)); dice[i].SetActive(false); }
+			slotStand = Add<Level109Stand>(Obj("SlotStand", 20), ("slot1", slots[0]), ("slot2", slots[1]), ("slot3", slots[2]), ("greenSprites", new Sprite[5]));
+			EngineHost.SetField(slotStand, "green", slotStand.GetComponent<SpriteRenderer>());
+			StandAt(20, slotStand.gameObject);
+			Lift lift = Obj("Lift", 0, 90).AddComponent<Lift>();
+			Level109Rockets rockets = Add<Level109Rockets>(Obj("Rockets", 44), ("slots", slots.Select(c => c.gameObject).ToArray()), ("DiceTrs", dice.Select(d => d.transform).ToArray()),
+				("rocket", LevelScene.Prefab("Rocket", typeof(Rigidbody2D)).GetComponent<Rigidbody2D>()), ("CameraAction", new GameObject("SlotAction", typeof(CameraAction)).GetComponent<CameraAction>()),
+				("Level109Stand", slotStand), ("Symbols", new[] { symbol }), ("Cylinders", new[] { new Material(), new Material(), new Material() }), ("Lift", lift),
+				("CylinderTexture1", new Texture[2]), ("CylinderTexture2", new Texture[2]), ("CylinderTexture3", new Texture[2]));
+
+			for (int i = 0; i < 4; i++)
+				(cards[i] = Add<Level109Card>(LevelScene.Child(new GameObject("Card"), "Face", Vector3.zero), ("Sprites", new[] { Sprite.Create("face"), Sprite.Create("back") }))).gameObject.AddComponent<SpriteRenderer>();
+			CutoutAt(30, Add<Level109CardController>(new GameObject("Cards"), ("Cards", cards)).gameObject);
+
+			Level109Wheel[] wheels = new Level109Wheel[3];
+			for (int i = 0; i < 3; i++) StandAt(40 + 10 * i, (wheels[i] = Obj("Wheel", 0).AddComponent<Level109Wheel>()).gameObject);
+			bigAction = new GameObject("BigAction", typeof(CameraAction));
+			GameObject bigParent = Obj("BigWheel", 0);
+			bigParent.AddComponent<Sound2D>().enabled = false;
+			Level109WheelBig big = Add<Level109WheelBig>(LevelScene.Child(bigParent, "Wheel", Vector3.zero), ("answer1", 36f), ("answer2", 72f),
+				("Level109Wheel1", wheels[0]), ("Level109Wheel2", wheels[1]), ("Level109Wheel3", wheels[2]), ("CameraAction", bigAction.GetComponent<CameraAction>()), ("Symbols", new GameObject[0]));
+			GameObject cutscene = new GameObject("Cutscene");
+			Add<Level109CameraAction>(cutscene, ("Dice", dice), ("Level109WheelBig", big), ("Level109Rockets", rockets), ("Level109Camera", Add<Level109Camera>(new GameObject("Cam"), ("Lift", lift))));
+			GameObject bar = Obj("Power", 80);
+			power = Add<Level109Power>(bar, ("useObject", cutscene));
+			power.white = LevelScene.Child(bar, "White", Vector3.zero).transform;
+			StandAt(80, bar);
+
+			GameObject pf = Obj("Platform", 0, -40);
+			platform = Add<LiftHorizontal>(pf, ("Collider", LevelScene.Child(pf, "Collider", Vector3.zero).transform));
+			platform.minDistance = -30;
+			Add<Level109Finish>(new GameObject("Finish109"), ("platform", pf.transform));
+			ground = new GameObject("Ground", typeof(BoxCollider2D));
+			ground.layer = LayerMask.NameToLayer("Ground");
+			ground.GetComponent<BoxCollider2D>().size = new Vector2(40, 1);
+			ground.transform.position = new Vector3(10, -33, 0);
+		}, "Level109");
+		EngineHost.Frames(2);
+
+		// The slot machine: each spin fires as many rockets as its three stops are worth; the fifth shows the dice and locks it.
+		int fired = 0;
+		for (int spin = 0; spin < 6; spin++)
+		{
+			UseAt(20);
+			Assert.Equal(spin < 5, slots[0].rotate);
+			while (slots.Any(c => c.rotate)) EngineHost.Frame();
+			fired += slots.Sum(c => new[] { -108, -288 }.Contains((int)c.iRotation) ? 1 : new[] { -144, -324 }.Contains((int)c.iRotation) ? 2 : new[] { -180, -360 }.Contains((int)c.iRotation) ? 3 : 0);
+			EngineHost.Run(7);
+			Assert.Equal(fired, Count("Rocket(Clone)"));
+			Assert.Equal(spin >= 4, dice[2].activeSelf);
+		}
+		Assert.False(slotStand.allowed);
+
+		// The cards: the cutout turns card 2 face down and card 3 face up.
+		UseAt(30);
+		Assert.False(cards[2].front);
+		Assert.True(cards[3].front);
+
+		// The power bar: slow presses are undone by the refill; quick ones empty it and start the cutscene, which brings the big wheel and the symbols.
+		for (int i = 0; i < 10; i++) { UseAt(80); EngineHost.Run(0.5f); }
+		Assert.False(power.done);
+		for (int i = 0; i < 40 && !power.done; i++) UseAt(80);
+		Assert.True(power.done);
+		Assert.True(level.player1.GetComponent<PlayerControl>().blockHorizontalInputs);
+		EngineHost.Run(9.5f);
+		Assert.True(symbol.activeSelf);
+		Assert.False(level.player1.GetComponent<PlayerControl>().blockHorizontalInputs);
+
+		// The dials: 36-36-0 is wrong; 36-72-0 runs the big wheel's CameraAction.
+		CameraFollow follow = level.camera.GetComponent<CameraFollow>();
+		foreach (float x in new[] { 40f, 50f }) { UseAt(x); EngineHost.Run(1); }
+		Assert.Null(follow.trackingObject);
+		UseAt(50);
+		EngineHost.Run(1);
+		Assert.Same(bigAction.transform, follow.trackingObject);
+
+		// The finish platform leaves when the girl stands on it, and the level ends on the right below.
+		level.player1.transform.position = new Vector3(5, -20, 0);
+		EngineHost.Frames(2);
+		Assert.False(platform.liftMoving);
+		level.player1.transform.position = new Vector3(5, -32, 0);
+		EngineHost.Frames(2);
+		Assert.True(platform.liftMoving);
+		level.player1.transform.position = new Vector3(16, -32, 0);
+		EngineHost.Frames(2);
+		Assert.Same(platform.transform, level.player1.transform.parent);
+		Assert.False(follow.enabled);
 		Assert.Empty(EngineHost.errors);
 	}
 }
