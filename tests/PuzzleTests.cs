@@ -512,4 +512,133 @@ public class PuzzleTests : EngineTest
 		Assert.False(follow.enabled);
 		Assert.Empty(EngineHost.errors);
 	}
+
+	[Fact]
+	public void J32_Level110ConsoleBossSchemaCountdownAndFinale()
+	{
+		Level110Comp comp = null;
+		Beast beast = null;
+		LiftHorizontal platform1 = null;
+		Helper helper = null;
+		HelperCountdown countdown = null;
+		GameObject schema = null, leaf = null, firework = null;
+		Level110Finish finish = null;
+		Lift table = null;
+		level = new LevelScene(l =>
+		{
+			l.camera.AddComponent<CameraFollow>();
+			GameObject b = Obj("Beast", 5, 10);
+			b.AddComponent<Rigidbody2D>();
+			LevelScene.Child(b, "Body", Vector3.zero).AddComponent<Animator>();
+			GameObject gun = Obj("Gun", 5, 10);
+			GameObject rocket = LevelScene.Prefab("Rocket", typeof(Rigidbody2D), typeof(Rocket));
+			beast = Add<Beast>(b, ("head", b.GetComponent<SpriteRenderer>()), ("BeastGunVertical", Add<BeastGunVertical>(gun, ("beast", b),
+				("beastAnim", b.GetComponentInChildren<Animator>()), ("point", gun.transform), ("rocket", rocket.GetComponent<Rigidbody2D>()))));
+			beast.HP = 3;
+			b.SetActive(false);
+
+			GameObject c = Obj("Comp", 0, 0, 1);
+			c.AddComponent<Animator>();
+			GameObject screen0 = Obj("Screen0", 0, 3);
+			screen0.AddComponent<TvFlashing>();
+			schema = new GameObject("Schema");
+			schema.SetActive(false);
+			GameObject action = new GameObject("CameraAction");
+			GameObject p1 = Obj("Platform1", 0, 20);
+			platform1 = Add<LiftHorizontal>(p1, ("Collider", p1.transform));
+			platform1.maxDistance = 10;
+			Sprite[] sprites = Enumerable.Range(0, 7).Select(i => Sprite.Create("" + i)).ToArray();
+			comp = Add<Level110Comp>(c, ("Screen0", screen0.GetComponent<SpriteRenderer>()), ("Screen1", Obj("Screen1", 0).GetComponent<SpriteRenderer>()),
+				("Screen2", Obj("Screen2", 0).GetComponent<SpriteRenderer>()), ("Schema", schema), ("Middle", sprites), ("Left", sprites), ("Right", sprites),
+				("Icons", new[] { new GameObject("I").AddComponent<BackgroundFan>(), new GameObject("I").AddComponent<BackgroundFan>() }), ("Balls", new SpriteRenderer[0]),
+				("Buttons", new[] { Obj("B", 0).GetComponent<SpriteRenderer>(), Obj("B", 0).GetComponent<SpriteRenderer>(), Obj("B", 0).GetComponent<SpriteRenderer>() }),
+				("ButtonsSprites", sprites), ("CameraAction", Add<CameraAction>(action, ("useObject", c))), ("Platform1", platform1),
+				("checkpoint", new GameObject("Checkpoint").AddComponent<BoxCollider2D>()));
+			EngineHost.SetField(comp, "BeastController", Add<BeastController>(new GameObject("BeastController"), ("Beast", beast), ("Level110Comp", comp),
+				("BossHealth", new GameObject("BossHealth").AddComponent<BossHealth>())));
+
+			(firework = new GameObject("Firework")).SetActive(false);
+			GameObject t = Obj("Table", 60);
+			table = t.AddComponent<Lift>();
+			table.maxDistance = 5;
+			finish = Add<Level110Finish>(Obj("Finish", 50), ("table", table), ("Teleport", new GameObject("Teleport").AddComponent<Teleport>()),
+				("Level110Fireworks", Add<Level110Fireworks>(new GameObject("Fireworks"), ("Fireworks", new[] { firework }), ("Delays", new[] { 1f }))));
+			StandAt(50, finish.gameObject);
+			GameObject h = new GameObject("Helper");
+			helper = h.AddComponent<Helper>();
+			h.SetActive(false);
+			countdown = Add<HelperCountdown>(Obj("Countdown", 40), ("seconds", 3), ("Numbers", sprites), ("Level110Finish", finish));
+			EngineHost.SetField(countdown, "display", countdown.GetComponent<SpriteRenderer>());
+			leaf = new GameObject("Leaf");
+			Add<Level110Leaf>(leaf, ("Helper", helper), ("HelperCountdown", countdown));
+		}, "Level110");
+		EngineHost.Frames(2);
+
+		// The console: the right button boots it and the boss comes 4.6 s later; pressing it again before the boss dies does nothing.
+		UseAt(2, -1);
+		EngineHost.Run(4.7f);
+		Assert.True(beast.gameObject.activeSelf);
+		UseAt(2, -1);
+		EngineHost.Run(4);
+		Assert.False(schema.activeSelf);
+
+		// Three hits kill the boss; 4 s later the CameraAction brings the console back, and the right button shows the schema.
+		for (int i = 0; i < 3; i++) beast.Hurt();
+		EngineHost.Run(5);
+		Assert.True(beast.dead);
+		UseAt(2, -1);
+		EngineHost.Run(3.7f);
+		Assert.True(comp.schema);
+		Assert.True(schema.activeSelf);
+
+		// The schema platforms: the middle button twice selects entry 2, which moves nothing; the left one twice, back to 0, moves platform 1.
+		UseAt(-1.5f, -1);
+		UseAt(-1.5f, -1);
+		UseAt(2, -1);
+		Assert.False(platform1.liftMoving);
+		EngineHost.Run(0.3f);
+		UseAt(-3, -1);
+		UseAt(-3, -1);
+		UseAt(2, -1);
+		Assert.True(platform1.liftMoving);
+
+		// The leaf: the ghost brings no helper; the girl does, and the countdown starts 8.2 s later. Using the finish first stops it.
+		leaf.SendMessage("OnTriggerEnter2D", level.player2.GetComponent<Collider2D>());
+		Assert.False(helper.gameObject.activeSelf);
+		leaf.SendMessage("OnTriggerEnter2D", level.player1.GetComponent<Collider2D>());
+		Assert.True(helper.inScene);
+		EngineHost.Run(8.3f);
+		Assert.Equal("3", countdown.GetComponent<SpriteRenderer>().sprite.name);
+		UseAt(50);
+		Assert.True(BlockInputs.blockInputs);
+		EngineHost.Run(2);
+		Assert.True(countdown.stopCountdown);
+		Assert.False(countdown.finishCountdown);
+		Assert.True(firework.activeSelf);
+		Assert.True(table.liftMoving);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
+	public void HelperCountdownRunOutLetsTheHelperFinishTheLevel()
+	{
+		HelperCountdown countdown = null;
+		Level110Finish finish = null;
+		level = new LevelScene(l =>
+		{
+			finish = Add<Level110Finish>(new GameObject("Finish"), ("table", new GameObject("Table").AddComponent<Lift>()), ("Teleport", new GameObject("T").AddComponent<Teleport>()),
+				("Level110Fireworks", Add<Level110Fireworks>(new GameObject("Fireworks"), ("Fireworks", new GameObject[0]))));
+			countdown = Add<HelperCountdown>(Obj("Countdown", 40), ("seconds", 2), ("Numbers", new Sprite[3]), ("Level110Finish", finish));
+			EngineHost.SetField(countdown, "display", countdown.GetComponent<SpriteRenderer>());
+		}, "Level110");
+		countdown.StartCountdown();
+		EngineHost.Run(2.1f);
+		Assert.True(countdown.finishCountdown);
+		Assert.False(finish.oneTime);
+		EngineHost.Run(2);
+		Assert.True(countdown.finishAfterHelp);
+		Assert.True(finish.oneTime);
+		Assert.False(countdown.stopCountdown);
+		Assert.Empty(EngineHost.errors);
+	}
 }
