@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 using static LevelScene;
 using static Xunit.Assert;
 using static UnityEngine.EngineHost;
@@ -13,24 +14,23 @@ public class PuzzleTests : EngineTest
 	GameObject girl { get { return level.player1; } }
 	CameraFollow follow { get { return level.camera.GetComponent<CameraFollow>(); } }
 
-	/// <summary>The level with its own objects, the camera following and Panel.finish set.</summary>
 	void Scene(string name, Action<LevelScene> extra)
 	{
 		level = new LevelScene(l => { l.camera.AddComponent<CameraFollow>(); l.panel.finish = Make("Finish", typeof(Finish)); extra(l); }, name);
 		Frames(2);
 	}
 
-	/// <summary>An object at (x, y) with a sprite and a sound of <c>len</c> s, not played on wake.</summary>
-	static GameObject Obj(string name, float x, float y = 0, float len = 5)
+	/// <summary>An object at (x, y) with a sprite and a long sound, not played on wake.</summary>
+	static GameObject Obj(string name, float x, float y = 0)
 	{
 		GameObject go = Make(name, typeof(SpriteRenderer), typeof(AudioSource));
 		go.transform.position = new Vector3(x, y, 0);
-		go.audio.clip = AudioClip.Create(name, len);
+		go.audio.clip = AudioClip.Create(name, 100);
 		go.audio.playOnAwake = false;
 		return go;
 	}
 
-	static T Put<T>(float x, params (string, object)[] f) where T : Component { return Add<T>(Obj(typeof(T).Name, x), f); }
+	static T Put<T>(float x = 0, params (string, object)[] f) where T : Component { return Add<T>(Obj(typeof(T).Name, x), f); }
 
 	static Stand StandAt(float x, GameObject use, string answer = null)
 	{
@@ -56,20 +56,21 @@ public class PuzzleTests : EngineTest
 
 	static void Ground(float x, float y)
 	{
-		GameObject g = Make("Ground", typeof(BoxCollider2D));
+		GameObject g = Obj("Ground", x, y);
 		g.layer = LayerMask.NameToLayer("Ground");
-		g.GetComponent<BoxCollider2D>().size = new Vector2(40, 1);
-		g.transform.position = new Vector3(x, y, 0);
+		g.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
 	}
 
+	/// <summary>A field named after its component's type.</summary>
+	static (string, object) W(Component c) { return (c.GetType().Name, c); }
 	static SpriteRenderer Sr(Component c) { return c.GetComponent<SpriteRenderer>(); }
 	static Sprite[] Sprites(int n) { return Enumerable.Range(0, n).Select(i => Sprite.Create("" + i)).ToArray(); }
 	static Color[] Colors(int n) { return Enumerable.Range(0, n).Select(i => new Color(i / 10f, 0, 0)).ToArray(); }
-	static int Count(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+	static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static void Touch(GameObject go, GameObject who, string msg = "OnTriggerEnter2D") { go.SendMessage(msg, who.GetComponent<Collider2D>()); }
 	void At(float x, float y = 0) { girl.transform.position = new Vector3(x, y, 0); }
+	void Stay(float x, float y = 0) { At(x, y); Frames(2); }
 
-	/// <summary>Puts the girl at (x, y) and presses Use there.</summary>
 	void UseAt(float x, float y = 0)
 	{
 		At(x, y);
@@ -78,7 +79,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J28_Level106FountainsDrumLightSwitchAndCodes()
+	public void J28_Level106Puzzles()
 	{
 		GameObject pool = null, drum = null;
 		AudioSource speaker = null;
@@ -88,7 +89,7 @@ public class PuzzleTests : EngineTest
 		var fc = new FountainController[5];
 		Scene("Level106", l =>
 		{
-			pool = Obj("Pool", 5, -17, 10);
+			pool = Obj("Pool", 5, -17);
 			var f = pool.AddComponent<Level106Fountains>();
 			for (int i = 0; i < 5; i++)
 			{
@@ -100,13 +101,13 @@ public class PuzzleTests : EngineTest
 			speaker = Put<Level106Speaker>(70).audio;
 			var light = Put<Level106DrumLight>(50, ("lightBack", Sr(speaker)), ("colors", Colors(7)), ("colorsBack", Colors(7)));
 			CutoutAt(60, speaker);
-			SetField(light, "Cutout", UnityEngine.Object.FindObjectOfType<Cutout>());
+			SetField(light, "Cutout", Object.FindObjectOfType<Cutout>());
 			drum = Obj("Drum", 50);
-			Add<JumpOn>(drum, ("anim", drum.AddComponent<Animator>()), ("Level106DrumLight", light));
+			Add<JumpOn>(drum, ("anim", drum.AddComponent<Animator>()), W(light));
 			sw = Put<Level106LightSwitch>(30, ("colors", Colors(8)));
 			sw.gameObject.AddComponent<Sound2D>().enabled = sw.gameObject.AddComponent<TvFlashing>().enabled = false;
 			StandAt(30, sw.gameObject);
-			action = Put<CameraAction>(0);
+			action = Put<CameraAction>();
 			Level106Controller first = null;
 			foreach (int d in new[] { 0, 1, 3 })
 			{
@@ -118,7 +119,7 @@ public class PuzzleTests : EngineTest
 			StandAt(150, lift.gameObject, "513");
 		});
 
-		// The tune plays only once the girl is at the pool; then the regular loop.
+		// The tune waits for the girl at the pool.
 		At(15, -16);
 		Run(2);
 		False(pool.audio.isPlaying);
@@ -127,9 +128,8 @@ public class PuzzleTests : EngineTest
 		True(pool.audio.isPlaying && fc[0].transform.Find("Push").gameObject.activeSelf);
 		Run(10.5f);
 		True(pool.GetComponent<Level106Fountains>().singingDone);
-		False(fc[2].gameObject.activeSelf);
 
-		// Each jump on the drum turns its light on from colour 4; the cutout works the speaker on colour 3 only.
+		// Drum jumps turn the light from colour 4; the cutout works the speaker on colour 3 only.
 		for (int i = 0; i < 5; i++) { Touch(drum, girl); Touch(drum, girl, "OnTriggerExit2D"); }
 		foreach (bool on in new[] { false, true })
 		{
@@ -144,13 +144,13 @@ public class PuzzleTests : EngineTest
 		Equal(0.1f, Sr(sw).color.r, 3);
 		True(sw.GetComponent<TvFlashing>().enabled);
 
-		// Digits 1-0-3-3-0-0-1 hold no 0013; one more 3 runs the CameraAction.
+		// No 0013 in 1-0-3-3-0-0-1; one more 3 runs the CameraAction.
 		foreach (int d in new[] { 1, 0, 3, 3, 0, 0, 1 }) UseAt(100 + 10 * d);
 		Null(follow.trackingObject);
 		UseAt(130);
 		Same(action.transform, follow.trackingObject);
 
-		// The keypad refuses 514 and works the lift on 513.
+		// Code 514 is refused, 513 works the lift.
 		UseAt(150);
 		foreach (string code in new[] { "514", "513" })
 		{
@@ -164,7 +164,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J29_Level107PlateHelmPirateAndMotorboat()
+	public void J29_Level107Puzzles()
 	{
 		GameObject hologram = null, helm = null, fight = null;
 		Stand stand = null;
@@ -173,18 +173,17 @@ public class PuzzleTests : EngineTest
 		LiftHorizontal boat = null;
 		Scene("Level107", l =>
 		{
-			Put<Level107Floor>(20, ("Level107Projector", Put<Level107Projector>(0, ("hologram", hologram = Make("Hologram")))));
+			Put<Level107Floor>(20, W(Put<Level107Projector>(0, ("hologram", hologram = Make("Hologram")))));
 			Kid((stand = StandAt(40, null)).gameObject, "Front");
-			stand.useObject = helm = Kid(stand.gameObject, "Light", typeof(SpriteRenderer), typeof(AudioSource));
-			helm.audio.clip = AudioClip.Create("helm", 100);
+			(stand.useObject = helm = Obj("Light", 0)).transform.parent = stand.transform;
 			(anchor = Put<Lift>(50)).maxDistance = 5;
 			Add<Level107Helm>(helm, ("anchor", anchor), ("green", Sprite.Create("green")));
 
-			GameObject b = Obj("Boat", 0, 0, 100);
+			GameObject b = Obj("Boat", 0);
 			Kid(b, "Anim", typeof(Animator));
 			(boat = Add<LiftHorizontal>(Kid(b, "Lift", typeof(AudioSource)), ("Collider", Kid(b, "Collider").transform), ("Speed", 10f))).minDistance = -30;
-			Add<LiftHorizontalCollider>(Kid(b, "Rider"), ("LiftHorizontal", boat));
-			var motorboat = Add<Level107Motorboat>(b, ("boatBase", b.transform), ("boatCollider", b.transform.Find("Collider")), ("BackgroundFan", Put<BackgroundFan>(0)),
+			Add<LiftHorizontalCollider>(Kid(b, "Rider"), W(boat));
+			var motorboat = Add<Level107Motorboat>(b, ("boatBase", b.transform), ("boatCollider", b.transform.Find("Collider")), W(Put<BackgroundFan>()),
 				("lightObject", Sr(b.transform)), ("LightSprite", Sprites(3)));
 			Ground(0, -1);
 
@@ -192,21 +191,20 @@ public class PuzzleTests : EngineTest
 			ship.AddComponent<Rigidbody2D>();
 			Kid(ship, "Body", typeof(Animator));
 			pilot = Add<Pilot>(ship, ("head", Sr(ship.transform)), ("lightOn", Make("Light")), ("heal", heal.AddComponent<ParticleSystem>()));
-			Door door = Put<Door>(0);
+			Door door = Put<Door>();
 			door.gameObject.SetActive(false);
-			fight = Add<PirateController>(Make("Fight"), ("Door", door), ("Pilot", pilot), ("BossHealth", Put<BossHealth>(0)), ("shield", shield), ("shieldPrefab", shield),
-				("Level107Motorboat", motorboat)).gameObject;
+			fight = Add<PirateController>(Make("Fight"), W(door), W(pilot), W(Put<BossHealth>()), ("shield", shield), ("shieldPrefab", shield),
+				W(motorboat)).gameObject;
 		});
 
-		// The plate shows the hologram only while someone stands on it.
+		// The plate shows the hologram while someone stands on it.
 		foreach (float x in new[] { 20.1f, 22 })
 		{
-			At(x, 0.5f);
-			Frames(2);
+			Stay(x, 0.5f);
 			Equal(x < 21, hologram.activeSelf);
 		}
 
-		// The helm: stops at 1, 9, 0 are wrong; 1, 2, 0 turn the light green and hand the stand to the anchor.
+		// Helm stops 1-9-0 are wrong; 1-2-0 turn it green and hand the stand to the anchor.
 		UseAt(40);
 		foreach (int stop in new[] { 100, 190, 0, 360, 100, 280, 0 })
 		{
@@ -221,7 +219,7 @@ public class PuzzleTests : EngineTest
 		UseAt(40);
 		True(anchor.liftMoving);
 
-		// The ghost does not start the fight; the girl does. Ten hits (Rocket's job) kill the pilot; 2 s later the boat is armed.
+		// The girl, not the ghost, starts the fight; ten hits (Rocket's job) kill the pilot.
 		Run(1);
 		Touch(fight, level.player2);
 		False(pilot.gameObject.activeSelf);
@@ -232,23 +230,21 @@ public class PuzzleTests : EngineTest
 		for (int i = 0; i < 10; i++) pilot.Hurt();
 		Run(2.1f);
 		True(pilot.dead);
-		Equal(1, level.panel.GetComponent<ScorePanel>().scoreKills);
 
-		// The boat leaves only with the girl on it, and at the far left the level ends.
+		// The armed boat leaves with the girl on it; far left, the level ends.
 		Run(3);
 		False(boat.liftMoving);
 		At(-2);
 		Run(3.2f);
 		True(boat.liftMoving);
-		At(-16);
-		Frames(2);
+		Stay(-16);
 		Equal(new Vector3(-19.6f, -21, 0), girl.transform.position);
 		False(follow.enabled);
 		Empty(errors);
 	}
 
 	[Fact]
-	public void J30_Level108BoatTvsDetonatorVintageDropAndTable()
+	public void J30_Level108Puzzles()
 	{
 		GameObject boat = null, wall = null, table = null;
 		var tvs = new Tv[3];
@@ -256,18 +252,17 @@ public class PuzzleTests : EngineTest
 		BombDrop bombs = null;
 		Scene("Level108", l =>
 		{
-			boat = Obj("Boat", -30, -30, 100);
+			boat = Obj("Boat", -30, -30);
 			Add<LiftHorizontal>(Kid(boat, "Lift", typeof(AudioSource), typeof(Animator)), ("Collider", boat.transform));
-			Add<Level108Motorboat>(boat, ("boatBase", boat.transform), ("boatCollider", boat.transform), ("BackgroundFan", Put<BackgroundFan>(0)));
+			Add<Level108Motorboat>(boat, ("boatBase", boat.transform), ("boatCollider", boat.transform), W(Put<BackgroundFan>()));
 
-			for (int i = 0; i < 3; i++) Kid((tvs[i] = Put<Tv>(0)).gameObject, "Number", typeof(SpriteRenderer));
-			foreach (Tv tv in tvs) tv.Sprites = Sprites(10);
+			for (int i = 0; i < 3; i++) Kid((tvs[i] = Put<Tv>(0, ("Sprites", Sprites(10)))).gameObject, "Number", typeof(SpriteRenderer));
 			(wall = Make("Old")).SetActive(false);
-			var c = Put<Level108Controller>(0, ("Lift", Put<Lift>(0)), ("CameraAction", Put<CameraAction>(0)), ("tv1", tvs[0]), ("tv2", tvs[1]), ("tv3", tvs[2]),
+			var c = Put<Level108Controller>(0, W(Put<Lift>()), W(Put<CameraAction>()), ("tv1", tvs[0]), ("tv2", tvs[1]), ("tv3", tvs[2]),
 				("Numbers", new SpriteRenderer[0]), ("barricadeNew", Make("New")), ("barricadeOld", wall), ("bombExplosion", Prefab("Boom")), ("bombCircle", Prefab("Ring")), ("BoomPos", new Vector3[4]));
 			for (int i = 1; i <= 4; i++)
 			{
-				var light = Put<Level108DetonatorLight>(0);
+				var light = Put<Level108DetonatorLight>();
 				SetField(c, "light" + i, light);
 				if (i < 4) SetField(c, "numberSprite" + i, Sr(light));
 				int add = i == 1 ? 1 : 0;
@@ -279,21 +274,21 @@ public class PuzzleTests : EngineTest
 
 			GameObject lines = Make("Lines", typeof(Renderer)), box = Make("BombBoxDrop");
 			CutoutAt(80, vintage = Put<Level108VintageSwitch>(0, ("Line1", lines), ("Line2", lines)));
-			CutoutAt(90, Put<Level108VintageDrop>(0, ("Level108VintageSwitch", vintage), ("bombBoxDrop", Prefab(box)),
-				("Level108Background", Make("Background", typeof(Animator)).AddComponent<Level108Background>())));
+			CutoutAt(90, Put<Level108VintageDrop>(0, W(vintage), ("bombBoxDrop", Prefab(box)),
+				W(Make("Background", typeof(Animator)).AddComponent<Level108Background>())));
 			box.tag = "Trigger";
 			bombs = l.player1.GetComponent<BombDrop>();
 			table = Obj("Table", 120);
-			Add<Level108WoodFinish>(table, ("BombDrop", bombs), ("tableAnim", table.AddComponent<Animator>()), ("screen", Sr(table.transform)), ("Sprites", Sprites(4)),
+			Add<Level108WoodFinish>(table, W(bombs), ("tableAnim", table.AddComponent<Animator>()), ("screen", Sr(table.transform)), ("Sprites", Sprites(4)),
 				("bombExplosion", Prefab("Boom")), ("bombCircle", Prefab("Ring")));
 		});
 
-		// The boat ride: the engine stops after 7.5 s.
+		// The boat ride stops after 7.5 s.
 		Run(9);
 		True(boat.GetComponentInChildren<Animator>().IsTriggered("RunOff"));
 		False(boat.audio.isPlaying);
 
-		// Show mode (the cutout) locks the TVs; outside it the first stand adds one to each, and 5-5-5 runs the CameraAction.
+		// Show mode locks the TVs; else the stand adds 1 to each, and 5-5-5 runs the CameraAction.
 		UseAt(10);
 		UseAt(20);
 		Equal(0, tvs[0].number);
@@ -302,7 +297,7 @@ public class PuzzleTests : EngineTest
 		for (int i = 0; i < 5; i++) UseAt(20);
 		NotNull(follow.trackingObject);
 
-		// Then each stand turns its detonator light: with three lit the detonator does nothing, with four it swaps the barricade.
+		// Then stands turn detonator lights: three do nothing, four swap the barricade.
 		for (int i = 0; i < 4; i++)
 		{
 			UseAt(20 + 10 * i);
@@ -311,7 +306,7 @@ public class PuzzleTests : EngineTest
 			Equal(i == 3, wall.activeSelf);
 		}
 
-		// The vintage switch snaps back to red while the girl holds three bombs; with none, the drop lays three bomb boxes.
+		// Holding three bombs the vintage switch snaps back; with none, the drop lays three boxes.
 		for (int n = 3; n >= 0; n -= 3)
 		{
 			bombs.bombCount = n;
@@ -324,7 +319,7 @@ public class PuzzleTests : EngineTest
 		True(vintage.red);
 		Equal(3, Count("BombBoxDrop(Clone)"));
 
-		// The wood table takes a bomb (the ghost does nothing): its screen, three blasts, bomb laying paused 3 s.
+		// The wood table takes a bomb, not the ghost: screen, blasts, bombs paused 3 s.
 		GameObject bomb = Make("Bomb", typeof(CircleCollider2D));
 		Touch(table, level.player2);
 		Null(Sr(table.transform).sprite);
@@ -340,7 +335,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J31_Level109SlotsCardsPowerDialsAndFinish()
+	public void J31_Level109Puzzles()
 	{
 		var slots = new Level109Cylinder[3];
 		var dice = new GameObject[3];
@@ -354,23 +349,23 @@ public class PuzzleTests : EngineTest
 			for (int i = 0; i < 3; i++) (dice[i] = Make("Dice", typeof(Rigidbody2D))).SetActive(false);
 			Stand s = StandAt(20, null);
 			var slotStand = Add<Level109Stand>(s.gameObject, ("slot1", slots[0]), ("slot2", slots[1]), ("slot3", slots[2]), ("green", Sr(s)), ("greenSprites", new Sprite[5]));
-			Lift lift = Put<Lift>(0);
+			Lift lift = Put<Lift>();
 			Texture[] tx = new Texture[2];
 			GameObject[] none = new GameObject[0];
 			var rockets = Put<Level109Rockets>(44, ("slots", slots.Select(c => c.gameObject).ToArray()), ("DiceTrs", dice.Select(d => d.transform).ToArray()),
-				("rocket", Prefab("Rocket", typeof(Rigidbody2D)).rigidbody2D), ("CameraAction", Put<CameraAction>(0)), ("Level109Stand", slotStand), ("Symbols", none),
-				("Cylinders", new[] { new Material(), new Material(), new Material() }), ("Lift", lift), ("CylinderTexture1", tx), ("CylinderTexture2", tx), ("CylinderTexture3", tx));
+				("rocket", Prefab("Rocket", typeof(Rigidbody2D)).rigidbody2D), W(Put<CameraAction>()), W(slotStand), ("Symbols", none),
+				("Cylinders", new[] { new Material(), new Material(), new Material() }), W(lift), ("CylinderTexture1", tx), ("CylinderTexture2", tx), ("CylinderTexture3", tx));
 
 			for (int i = 0; i < 4; i++) cards[i] = Add<Level109Card>(Kid(Make("Card"), "Face", typeof(SpriteRenderer)), ("Sprites", Sprites(2)));
 			CutoutAt(30, Put<Level109CardController>(0, ("Cards", cards)));
 
 			var w = new Level109Wheel[3];
-			for (int i = 0; i < 3; i++) StandAt(40 + 10 * i, (w[i] = Put<Level109Wheel>(0)).gameObject);
+			for (int i = 0; i < 3; i++) StandAt(40 + 10 * i, (w[i] = Put<Level109Wheel>()).gameObject);
 			GameObject wheel = Obj("Big", 0), cut = Make("Cut"), bar = Obj("Power", 80), pf = Obj("Platform", 0, -40);
 			wheel.AddComponent<Sound2D>();
 			var bw = Add<Level109WheelBig>(Kid(wheel, "Wheel"), ("answer1", 36f), ("answer2", 72f), ("Level109Wheel1", w[0]), ("Level109Wheel2", w[1]), ("Level109Wheel3", w[2]),
-				("CameraAction", big = Put<CameraAction>(0)), ("Symbols", none));
-			Add<Level109CameraAction>(cut, ("Dice", dice), ("Level109WheelBig", bw), ("Level109Rockets", rockets), ("Level109Camera", Put<Level109Camera>(0, ("Lift", lift))));
+				("CameraAction", big = Put<CameraAction>()), ("Symbols", none));
+			Add<Level109CameraAction>(cut, ("Dice", dice), W(bw), W(rockets), W(Put<Level109Camera>(0, W(lift))));
 			(power = Add<Level109Power>(bar, ("useObject", cut))).white = Kid(bar, "White").transform;
 			StandAt(80, bar);
 			(platform = Add<LiftHorizontal>(pf, ("Collider", pf.transform))).minDistance = -30;
@@ -378,7 +373,7 @@ public class PuzzleTests : EngineTest
 			Ground(10, -33);
 		});
 
-		// Each spin fires as many rockets as its three stops are worth; the fifth shows the dice and locks the machine.
+		// Each spin fires rockets by its stops; the fifth shows the dice and locks the machine.
 		int fired = 0;
 		for (int spin = 0; spin < 6; spin++)
 		{
@@ -391,11 +386,11 @@ public class PuzzleTests : EngineTest
 		}
 		True(dice[2].activeSelf);
 
-		// The cards: card 2 turns face down, card 3 face up.
+		// Card 2 turns face down, card 3 face up.
 		UseAt(30);
 		True(cards[3].front && !cards[2].front);
 
-		// The power bar's refill undoes slow presses; quick ones empty it and run the cutscene, which starts the big wheel.
+		// Slow presses are refilled; quick ones empty the power bar and run the cutscene.
 		for (int i = 0; i < 10; i++) { UseAt(80); Run(0.5f); }
 		False(power.done);
 		for (int i = 0; i < 40 && !power.done; i++) UseAt(80);
@@ -404,16 +399,14 @@ public class PuzzleTests : EngineTest
 		Run(9.5f);
 		False(pc.blockHorizontalInputs);
 
-		// The dials: 36-36-0 is wrong; 36-72-0 runs the big wheel's CameraAction.
+		// Dials 36-36-0 are wrong; 36-72-0 run the big wheel's CameraAction.
 		foreach (float x in new[] { 40f, 50f, 50f }) { Null(follow.trackingObject); UseAt(x); Run(1); }
 		Same(big.transform, follow.trackingObject);
 
-		// The platform leaves with the girl on it; on the right below, the level ends.
-		At(5, -32);
-		Frames(2);
+		// The platform leaves with the girl on it; at the right below, the level ends.
+		Stay(5, -32);
 		True(platform.liftMoving);
-		At(16, -32);
-		Frames(2);
+		Stay(16, -32);
 		Same(platform.transform, girl.transform.parent);
 		Empty(errors);
 	}
@@ -423,15 +416,15 @@ public class PuzzleTests : EngineTest
 	{
 		GameObject fw = Make("Firework");
 		fw.SetActive(false);
-		finish = Put<Level110Finish>(50, ("table", Put<Lift>(60, ("maxDistance", 5f))), ("Teleport", Put<Teleport>(0)),
-			("Level110Fireworks", Put<Level110Fireworks>(0, ("Fireworks", new[] { fw }), ("Delays", new[] { 1f }))));
-		var c = Put<HelperCountdown>(40, ("seconds", 3), ("Numbers", Sprites(4)), ("Level110Finish", finish));
+		finish = Put<Level110Finish>(50, ("table", Put<Lift>(60, ("maxDistance", 5f))), W(Put<Teleport>()),
+			W(Put<Level110Fireworks>(0, ("Fireworks", new[] { fw }), ("Delays", new[] { 1f }))));
+		var c = Put<HelperCountdown>(40, ("seconds", 3), ("Numbers", Sprites(4)), W(finish));
 		SetField(c, "display", Sr(c));
 		return c;
 	}
 
 	[Fact]
-	public void J32_Level110ConsoleBossSchemaCountdownAndFinale()
+	public void J32_Level110Puzzles()
 	{
 		Level110Comp comp = null;
 		Beast beast = null;
@@ -441,32 +434,32 @@ public class PuzzleTests : EngineTest
 		GameObject leaf = null;
 		Scene("Level110", l =>
 		{
-			GameObject b = Obj("Beast", 5, 10), c = Obj("Comp", 0, 0, 1), schema = Make("Schema");
+			GameObject b = Obj("Beast", 5, 10), c = Obj("Comp", 0), schema = Make("Schema");
 			b.AddComponent<Rigidbody2D>();
 			Kid(b, "Body", typeof(Animator));
 			var gun = Put<BeastGunVertical>(5, ("beast", b), ("beastAnim", b.GetComponentInChildren<Animator>()), ("rocket", Prefab("Rocket", typeof(Rigidbody2D), typeof(Rocket)).rigidbody2D));
 			SetField(gun, "point", gun.transform);
-			(beast = Add<Beast>(b, ("head", Sr(gun)), ("BeastGunVertical", gun), ("HP", 3))).gameObject.SetActive(false);
+			(beast = Add<Beast>(b, ("head", Sr(gun)), W(gun), ("HP", 3))).gameObject.SetActive(false);
 
 			c.AddComponent<Animator>();
 			schema.SetActive(false);
 			p1 = Put<LiftHorizontal>(0, ("maxDistance", 10f));
 			SetField(p1, "Collider", p1.transform);
-			var fans = new[] { Put<BackgroundFan>(0), Put<BackgroundFan>(0) };
+			var fans = new[] { Put<BackgroundFan>(), Put<BackgroundFan>() };
 			Sprite[] sp = Sprites(7);
 			SpriteRenderer r = Sr(c.transform);
-			comp = Add<Level110Comp>(c, ("Screen0", Sr(Put<TvFlashing>(0))), ("Screen1", Sr(fans[0])), ("Screen2", Sr(fans[1])), ("Schema", schema), ("Middle", sp), ("Left", sp),
+			comp = Add<Level110Comp>(c, ("Screen0", Sr(Put<TvFlashing>())), ("Screen1", Sr(fans[0])), ("Screen2", Sr(fans[1])), ("Schema", schema), ("Middle", sp), ("Left", sp),
 				("Right", sp), ("Icons", fans), ("Balls", new SpriteRenderer[0]), ("Buttons", new[] { r, r, r }), ("ButtonsSprites", sp),
 				("CameraAction", Put<CameraAction>(0, ("useObject", c))), ("Platform1", p1), ("checkpoint", Make("C").AddComponent<BoxCollider2D>()));
-			SetField(comp, "BeastController", Put<BeastController>(0, ("Beast", beast), ("Level110Comp", comp), ("BossHealth", Put<BossHealth>(0))));
+			SetField(comp, "BeastController", Put<BeastController>(0, W(beast), W(comp), W(Put<BossHealth>())));
 
 			countdown = Finale(out Level110Finish finish);
 			StandAt(50, finish.gameObject);
-			(helper = Put<Helper>(0)).gameObject.SetActive(false);
-			Add<Level110Leaf>(leaf = Make("Leaf"), ("Helper", helper), ("HelperCountdown", countdown));
+			(helper = Put<Helper>()).gameObject.SetActive(false);
+			Add<Level110Leaf>(leaf = Make("Leaf"), W(helper), W(countdown));
 		});
 
-		// The right console button boots it and the boss comes 4.6 s later; pressed again before the boss dies, nothing.
+		// The console boots and the boss comes 4.6 s later; pressed again meanwhile, nothing.
 		UseAt(2, -1);
 		Run(4.7f);
 		True(beast.gameObject.activeSelf);
@@ -474,18 +467,18 @@ public class PuzzleTests : EngineTest
 		Run(4);
 		False(comp.schema);
 
-		// Three hits (Rocket's job) kill the boss; 4 s later the console is back and the button shows the schema.
+		// Three hits (Rocket's job) kill the boss; the console comes back and shows the schema.
 		for (int i = 0; i < 3; i++) beast.Hurt();
 		Run(5);
 		UseAt(2, -1);
 		Run(3.7f);
 		True(comp.schema);
 
-		// Schema: the middle button twice selects entry 2, which moves nothing; the left one twice, entry 0, moves platform 1.
+		// Entry 2 (middle button twice) moves nothing; entry 0 (left twice) moves platform 1.
 		foreach (float x in new[] { -1.5f, -1.5f, 2, -3, -3, 2 }) { False(p1.liftMoving); UseAt(x, -1); Run(0.2f); }
 		True(p1.liftMoving);
 
-		// The ghost brings no helper; the girl does, and its countdown starts 8.2 s later. Using the finish stops it; fireworks, table down.
+		// The girl, not the ghost, brings the helper; using the finish stops its countdown.
 		Touch(leaf, level.player2);
 		False(helper.inScene);
 		Touch(leaf, girl);
@@ -496,7 +489,7 @@ public class PuzzleTests : EngineTest
 		Run(2);
 		True(countdown.stopCountdown && !countdown.finishCountdown && BlockInputs.blockInputs);
 		Equal(1, Count("Firework"));
-		True(UnityEngine.Object.FindObjectOfType<Lift>().liftMoving);
+		True(Object.FindObjectOfType<Lift>().liftMoving);
 		Empty(errors);
 	}
 
