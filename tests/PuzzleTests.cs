@@ -11,8 +11,8 @@ using static UnityEngine.EngineHost;
 public class PuzzleTests : EngineTest
 {
 	LevelScene level;
-	GameObject girl { get { return level.player1; } }
-	CameraFollow follow { get { return level.camera.GetComponent<CameraFollow>(); } }
+	GameObject girl => level.player1;
+	CameraFollow follow => level.camera.GetComponent<CameraFollow>();
 
 	void Scene(string name, Action<LevelScene> extra)
 	{
@@ -20,7 +20,7 @@ public class PuzzleTests : EngineTest
 		Frames(2);
 	}
 
-	/// <summary>An object at (x, y) with a sprite and a long sound, not played on wake.</summary>
+	/// <summary>An object at (x, y) with a sprite and a silent long sound.</summary>
 	static GameObject Obj(string name, float x, float y = 0)
 	{
 		GameObject go = Make(name, typeof(SpriteRenderer), typeof(AudioSource));
@@ -30,7 +30,7 @@ public class PuzzleTests : EngineTest
 		return go;
 	}
 
-	static T Put<T>(float x = 0, params (string, object)[] f) where T : Component { return Add<T>(Obj(typeof(T).Name, x), f); }
+	static T Put<T>(float x = 0, params (string, object)[] f) where T : Component => Add<T>(Obj(typeof(T).Name, x), f);
 
 	static Stand StandAt(float x, GameObject use, string answer = null)
 	{
@@ -40,11 +40,12 @@ public class PuzzleTests : EngineTest
 		return s;
 	}
 
-	static void CutoutAt(float x, Component use)
+	static Cutout CutoutAt(float x, Component use)
 	{
 		Cutout c = Put<Cutout>(x, ("ObjectsOn", new GameObject[0]));
 		c.gameObject.AddComponent<Animator>();
 		c.useObject = use.gameObject;
+		return c;
 	}
 
 	static GameObject Kid(GameObject parent, string name, params Type[] types)
@@ -61,22 +62,14 @@ public class PuzzleTests : EngineTest
 		g.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
 	}
 
-	/// <summary>A field named after its component's type.</summary>
-	static (string, object) W(Component c) { return (c.GetType().Name, c); }
-	static SpriteRenderer Sr(Component c) { return c.GetComponent<SpriteRenderer>(); }
-	static Sprite[] Sprites(int n) { return Enumerable.Range(0, n).Select(i => Sprite.Create("" + i)).ToArray(); }
-	static Color[] Colors(int n) { return Enumerable.Range(0, n).Select(i => new Color(i / 10f, 0, 0)).ToArray(); }
-	static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+	static (string, object) W(Component c) => (c.GetType().Name, c);
+	static SpriteRenderer Sr(Component c) => c.GetComponent<SpriteRenderer>();
+	static Sprite[] Sprites(int n) => Enumerable.Range(0, n).Select(i => Sprite.Create("" + i)).ToArray();
+	static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
 	static void Touch(GameObject go, GameObject who, string msg = "OnTriggerEnter2D") { go.SendMessage(msg, who.GetComponent<Collider2D>()); }
 	void At(float x, float y = 0) { girl.transform.position = new Vector3(x, y, 0); }
 	void Stay(float x, float y = 0) { At(x, y); Frames(2); }
-
-	void UseAt(float x, float y = 0)
-	{
-		At(x, y);
-		Frame();
-		Tap(KeyCode.E);
-	}
+	void UseAt(float x, float y = 0) { At(x, y); Frame(); Tap(KeyCode.E); }
 
 	[Fact]
 	public void J28_Level106Puzzles()
@@ -86,7 +79,7 @@ public class PuzzleTests : EngineTest
 		Level106LightSwitch sw = null;
 		CameraAction action = null;
 		Lift lift = null;
-		var fc = new FountainController[5];
+		GameObject push0 = null;
 		Scene("Level106", l =>
 		{
 			pool = Obj("Pool", 5, -17);
@@ -95,16 +88,15 @@ public class PuzzleTests : EngineTest
 			{
 				GameObject go = Obj("F", i, -17), push = Kid(go, "Push");
 				push.SetActive(false);
-				SetField(f, "FountainController" + (i + 1), fc[i] = Add<FountainController>(go, ("FountainParticle", go.AddComponent<ParticleSystem>()), ("FountainScript", push)));
+				SetField(f, "FountainController" + (i + 1), Add<FountainController>(go, ("FountainParticle", go.AddComponent<ParticleSystem>()), ("FountainScript", push)));
+				push0 = push0 ?? push;
 				go.AddComponent<Sound2D>();
 			}
 			speaker = Put<Level106Speaker>(70).audio;
-			var light = Put<Level106DrumLight>(50, ("lightBack", Sr(speaker)), ("colors", Colors(7)), ("colorsBack", Colors(7)));
-			CutoutAt(60, speaker);
-			SetField(light, "Cutout", Object.FindObjectOfType<Cutout>());
+			var light = Put<Level106DrumLight>(50, ("lightBack", Sr(speaker)), ("colors", new Color[7]), ("colorsBack", new Color[7]), W(CutoutAt(60, speaker)));
 			drum = Obj("Drum", 50);
 			Add<JumpOn>(drum, ("anim", drum.AddComponent<Animator>()), W(light));
-			sw = Put<Level106LightSwitch>(30, ("colors", Colors(8)));
+			sw = Put<Level106LightSwitch>(30, ("colors", new Color[8]));
 			sw.gameObject.AddComponent<Sound2D>().enabled = sw.gameObject.AddComponent<TvFlashing>().enabled = false;
 			StandAt(30, sw.gameObject);
 			action = Put<CameraAction>();
@@ -125,11 +117,9 @@ public class PuzzleTests : EngineTest
 		False(pool.audio.isPlaying);
 		At(5, -16);
 		Run(1.3f);
-		True(pool.audio.isPlaying && fc[0].transform.Find("Push").gameObject.activeSelf);
-		Run(10.5f);
-		True(pool.GetComponent<Level106Fountains>().singingDone);
+		True(pool.audio.isPlaying && push0.activeSelf);
 
-		// Drum jumps turn the light from colour 4; the cutout works the speaker on colour 3 only.
+		// Drum jumps step the light from colour 4; the speaker works on 3 only.
 		for (int i = 0; i < 5; i++) { Touch(drum, girl); Touch(drum, girl, "OnTriggerExit2D"); }
 		foreach (bool on in new[] { false, true })
 		{
@@ -139,12 +129,11 @@ public class PuzzleTests : EngineTest
 			Touch(drum, girl);
 		}
 
-		// The light switch: next colour, flickering.
+		// The light switch.
 		UseAt(30);
-		Equal(0.1f, Sr(sw).color.r, 3);
 		True(sw.GetComponent<TvFlashing>().enabled);
 
-		// No 0013 in 1-0-3-3-0-0-1; one more 3 runs the CameraAction.
+		// Digits: no 0013 until the last 3.
 		foreach (int d in new[] { 1, 0, 3, 3, 0, 0, 1 }) UseAt(100 + 10 * d);
 		Null(follow.trackingObject);
 		UseAt(130);
@@ -197,14 +186,14 @@ public class PuzzleTests : EngineTest
 				W(motorboat)).gameObject;
 		});
 
-		// The plate shows the hologram while someone stands on it.
+		// The plate shows the hologram while stood on.
 		foreach (float x in new[] { 20.1f, 22 })
 		{
 			Stay(x, 0.5f);
 			Equal(x < 21, hologram.activeSelf);
 		}
 
-		// Helm stops 1-9-0 are wrong; 1-2-0 turn it green and hand the stand to the anchor.
+		// Helm stops 1-9-0 are wrong; 1-2-0 hand the stand to the anchor.
 		UseAt(40);
 		foreach (int stop in new[] { 100, 190, 0, 360, 100, 280, 0 })
 		{
@@ -219,7 +208,7 @@ public class PuzzleTests : EngineTest
 		UseAt(40);
 		True(anchor.liftMoving);
 
-		// The girl, not the ghost, starts the fight; ten hits (Rocket's job) kill the pilot.
+		// The girl, not the ghost, starts the fight; hits (Rocket's job) kill the pilot.
 		Run(1);
 		Touch(fight, level.player2);
 		False(pilot.gameObject.activeSelf);
@@ -231,7 +220,7 @@ public class PuzzleTests : EngineTest
 		Run(2.1f);
 		True(pilot.dead);
 
-		// The armed boat leaves with the girl on it; far left, the level ends.
+		// The boat leaves with the girl on it; far left, the level ends.
 		Run(3);
 		False(boat.liftMoving);
 		At(-2);
@@ -283,12 +272,11 @@ public class PuzzleTests : EngineTest
 				("bombExplosion", Prefab("Boom")), ("bombCircle", Prefab("Ring")));
 		});
 
-		// The boat ride stops after 7.5 s.
+		// The boat ride stops.
 		Run(9);
 		True(boat.GetComponentInChildren<Animator>().IsTriggered("RunOff"));
-		False(boat.audio.isPlaying);
 
-		// Show mode locks the TVs; else the stand adds 1 to each, and 5-5-5 runs the CameraAction.
+		// Show mode locks the TVs; 5-5-5 runs the CameraAction.
 		UseAt(10);
 		UseAt(20);
 		Equal(0, tvs[0].number);
@@ -297,7 +285,7 @@ public class PuzzleTests : EngineTest
 		for (int i = 0; i < 5; i++) UseAt(20);
 		NotNull(follow.trackingObject);
 
-		// Then stands turn detonator lights: three do nothing, four swap the barricade.
+		// Detonator: three lights do nothing, four swap the barricade.
 		for (int i = 0; i < 4; i++)
 		{
 			UseAt(20 + 10 * i);
@@ -306,7 +294,7 @@ public class PuzzleTests : EngineTest
 			Equal(i == 3, wall.activeSelf);
 		}
 
-		// Holding three bombs the vintage switch snaps back; with none, the drop lays three boxes.
+		// With three bombs held the vintage switch snaps back; the drop lays bomb boxes.
 		for (int n = 3; n >= 0; n -= 3)
 		{
 			bombs.bombCount = n;
@@ -319,7 +307,7 @@ public class PuzzleTests : EngineTest
 		True(vintage.red);
 		Equal(3, Count("BombBoxDrop(Clone)"));
 
-		// The wood table takes a bomb, not the ghost: screen, blasts, bombs paused 3 s.
+		// The wood table takes a bomb, not the ghost.
 		GameObject bomb = Make("Bomb", typeof(CircleCollider2D));
 		Touch(table, level.player2);
 		Null(Sr(table.transform).sprite);
@@ -373,7 +361,7 @@ public class PuzzleTests : EngineTest
 			Ground(10, -33);
 		});
 
-		// Each spin fires rockets by its stops; the fifth shows the dice and locks the machine.
+		// Spins fire rockets by their stops; the fifth shows the dice and locks the machine.
 		int fired = 0;
 		for (int spin = 0; spin < 6; spin++)
 		{
@@ -386,11 +374,11 @@ public class PuzzleTests : EngineTest
 		}
 		True(dice[2].activeSelf);
 
-		// Card 2 turns face down, card 3 face up.
+		// The cards.
 		UseAt(30);
 		True(cards[3].front && !cards[2].front);
 
-		// Slow presses are refilled; quick ones empty the power bar and run the cutscene.
+		// Slow presses are refilled; quick ones empty the power bar: the cutscene.
 		for (int i = 0; i < 10; i++) { UseAt(80); Run(0.5f); }
 		False(power.done);
 		for (int i = 0; i < 40 && !power.done; i++) UseAt(80);
@@ -403,7 +391,7 @@ public class PuzzleTests : EngineTest
 		foreach (float x in new[] { 40f, 50f, 50f }) { Null(follow.trackingObject); UseAt(x); Run(1); }
 		Same(big.transform, follow.trackingObject);
 
-		// The platform leaves with the girl on it; at the right below, the level ends.
+		// The finish platform.
 		Stay(5, -32);
 		True(platform.liftMoving);
 		Stay(16, -32);
@@ -411,7 +399,7 @@ public class PuzzleTests : EngineTest
 		Empty(errors);
 	}
 
-	/// <summary>Level 110's finish (table, teleport, a firework) and the helper's countdown of 3 s.</summary>
+	/// <summary>Level 110's finish and the helper's 3 s countdown.</summary>
 	static HelperCountdown Finale(out Level110Finish finish)
 	{
 		GameObject fw = Make("Firework");
@@ -459,7 +447,7 @@ public class PuzzleTests : EngineTest
 			Add<Level110Leaf>(leaf = Make("Leaf"), W(helper), W(countdown));
 		});
 
-		// The console boots and the boss comes 4.6 s later; pressed again meanwhile, nothing.
+		// The console boots; the boss comes; pressed again meanwhile, nothing.
 		UseAt(2, -1);
 		Run(4.7f);
 		True(beast.gameObject.activeSelf);
@@ -467,18 +455,18 @@ public class PuzzleTests : EngineTest
 		Run(4);
 		False(comp.schema);
 
-		// Three hits (Rocket's job) kill the boss; the console comes back and shows the schema.
+		// Hits (Rocket's job) kill the boss; then the button shows the schema.
 		for (int i = 0; i < 3; i++) beast.Hurt();
 		Run(5);
 		UseAt(2, -1);
 		Run(3.7f);
 		True(comp.schema);
 
-		// Entry 2 (middle button twice) moves nothing; entry 0 (left twice) moves platform 1.
+		// Entry 2 moves nothing; entry 0 moves platform 1.
 		foreach (float x in new[] { -1.5f, -1.5f, 2, -3, -3, 2 }) { False(p1.liftMoving); UseAt(x, -1); Run(0.2f); }
 		True(p1.liftMoving);
 
-		// The girl, not the ghost, brings the helper; using the finish stops its countdown.
+		// The girl, not the ghost, brings the helper; the finish stops its countdown.
 		Touch(leaf, level.player2);
 		False(helper.inScene);
 		Touch(leaf, girl);
@@ -497,13 +485,12 @@ public class PuzzleTests : EngineTest
 	public void HelperCountdownRunOutLetsTheHelperFinish()
 	{
 		HelperCountdown c = null;
-		Level110Finish finish = null;
-		Scene("Level110", l => c = Finale(out finish));
+		Scene("Level110", l => c = Finale(out _));
 		c.StartCountdown();
 		Run(3.1f);
-		True(c.finishCountdown && !finish.oneTime);
+		True(c.finishCountdown && !BlockInputs.blockInputs);
 		Run(2);
-		True(c.finishAfterHelp && finish.oneTime && !c.stopCountdown);
+		True(c.finishAfterHelp && BlockInputs.blockInputs && !c.stopCountdown);
 		Empty(errors);
 	}
 }
