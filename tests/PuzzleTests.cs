@@ -7,7 +7,7 @@ using static LevelScene;
 using static Xunit.Assert;
 using static UnityEngine.EngineHost;
 
-/// <summary>The puzzles of levels 106 to 110, played through each level's own scripts.</summary>
+/// <summary>The puzzles of levels 106 to 110 (J28..J32).</summary>
 public class PuzzleTests : EngineTest
 {
 	LevelScene level;
@@ -20,7 +20,7 @@ public class PuzzleTests : EngineTest
 		Frames(2);
 	}
 
-	/// <summary>An object at (x, y) with a sprite and a silent long sound.</summary>
+	/// <summary>An object with a sprite and a silent sound.</summary>
 	static GameObject Obj(string name, float x, float y = 0)
 	{
 		GameObject go = Make(name, typeof(SpriteRenderer), typeof(AudioSource));
@@ -32,10 +32,10 @@ public class PuzzleTests : EngineTest
 
 	static T Put<T>(float x = 0, params (string, object)[] f) where T : Component => Add<T>(Obj(typeof(T).Name, x), f);
 
-	static Stand StandAt(float x, GameObject use, string answer = null)
+	static Stand StandAt(float x, Component use, string answer = null)
 	{
 		Stand s = Put<Stand>(x, ("Colors", new Sprite[0]), ("keyPadMode", answer != null));
-		s.useObject = use ?? s.gameObject;
+		s.useObject = (use ?? s).gameObject;
 		s.keyPadAnswer = answer;
 		return s;
 	}
@@ -98,7 +98,7 @@ public class PuzzleTests : EngineTest
 			Add<JumpOn>(drum, ("anim", drum.AddComponent<Animator>()), W(light));
 			sw = Put<Level106LightSwitch>(30, ("colors", new Color[8]));
 			sw.gameObject.AddComponent<Sound2D>().enabled = sw.gameObject.AddComponent<TvFlashing>().enabled = false;
-			StandAt(30, sw.gameObject);
+			StandAt(30, sw);
 			action = Put<CameraAction>();
 			Level106Controller first = null;
 			foreach (int d in new[] { 0, 1, 3 })
@@ -108,7 +108,7 @@ public class PuzzleTests : EngineTest
 				SetField(c, "level106Controller", first = first ?? c);
 			}
 			(lift = Put<Lift>(160)).maxDistance = 5;
-			StandAt(150, lift.gameObject, "513");
+			StandAt(150, lift, "513");
 		});
 
 		// The tune waits for the girl at the pool.
@@ -119,7 +119,7 @@ public class PuzzleTests : EngineTest
 		Run(1.3f);
 		True(pool.audio.isPlaying && push0.activeSelf);
 
-		// Drum jumps step the light from colour 4; the speaker works on 3 only.
+		// The drum light; the speaker works on colour 3 only.
 		for (int i = 0; i < 5; i++) { Touch(drum, girl); Touch(drum, girl, "OnTriggerExit2D"); }
 		foreach (bool on in new[] { false, true })
 		{
@@ -133,13 +133,13 @@ public class PuzzleTests : EngineTest
 		UseAt(30);
 		True(sw.GetComponent<TvFlashing>().enabled);
 
-		// Digits: no 0013 until the last 3.
+		// Digits: 0013 only at the last 3.
 		foreach (int d in new[] { 1, 0, 3, 3, 0, 0, 1 }) UseAt(100 + 10 * d);
 		Null(follow.trackingObject);
 		UseAt(130);
 		Same(action.transform, follow.trackingObject);
 
-		// Code 514 is refused, 513 works the lift.
+		// Codes 514, 513.
 		UseAt(150);
 		foreach (string code in new[] { "514", "513" })
 		{
@@ -169,16 +169,16 @@ public class PuzzleTests : EngineTest
 			Add<Level107Helm>(helm, ("anchor", anchor), ("green", Sprite.Create("green")));
 
 			GameObject b = Obj("Boat", 0);
-			Kid(b, "Anim", typeof(Animator));
+			b.AddComponent<Animator>();
 			(boat = Add<LiftHorizontal>(Kid(b, "Lift", typeof(AudioSource)), ("Collider", Kid(b, "Collider").transform), ("Speed", 10f))).minDistance = -30;
 			Add<LiftHorizontalCollider>(Kid(b, "Rider"), W(boat));
 			var motorboat = Add<Level107Motorboat>(b, ("boatBase", b.transform), ("boatCollider", b.transform.Find("Collider")), W(Put<BackgroundFan>()),
-				("lightObject", Sr(b.transform)), ("LightSprite", Sprites(3)));
+				("lightObject", Sr(b.transform)), ("LightSprite", new Sprite[3]));
 			Ground(0, -1);
 
 			GameObject ship = Obj("Pilot", -6, -10), heal = Kid(ship, "Heal", typeof(Renderer)), shield = Make("Shield");
 			ship.AddComponent<Rigidbody2D>();
-			Kid(ship, "Body", typeof(Animator));
+			ship.AddComponent<Animator>();
 			pilot = Add<Pilot>(ship, ("head", Sr(ship.transform)), ("lightOn", Make("Light")), ("heal", heal.AddComponent<ParticleSystem>()));
 			Door door = Put<Door>();
 			door.gameObject.SetActive(false);
@@ -186,14 +186,14 @@ public class PuzzleTests : EngineTest
 				W(motorboat)).gameObject;
 		});
 
-		// The plate shows the hologram while stood on.
+		// The floor plate.
 		foreach (float x in new[] { 20.1f, 22 })
 		{
 			Stay(x, 0.5f);
 			Equal(x < 21, hologram.activeSelf);
 		}
 
-		// Helm stops 1-9-0 are wrong; 1-2-0 hand the stand to the anchor.
+		// Helm stops 1-9-0 fail; 1-2-0 hand the stand to the anchor.
 		UseAt(40);
 		foreach (int stop in new[] { 100, 190, 0, 360, 100, 280, 0 })
 		{
@@ -208,7 +208,7 @@ public class PuzzleTests : EngineTest
 		UseAt(40);
 		True(anchor.liftMoving);
 
-		// The girl, not the ghost, starts the fight; hits (Rocket's job) kill the pilot.
+		// The fight: the ghost can't start it; hits (Rocket's job).
 		Run(1);
 		Touch(fight, level.player2);
 		False(pilot.gameObject.activeSelf);
@@ -220,7 +220,7 @@ public class PuzzleTests : EngineTest
 		Run(2.1f);
 		True(pilot.dead);
 
-		// The boat leaves with the girl on it; far left, the level ends.
+		// The boat leaves with the girl on it, to the finish.
 		Run(3);
 		False(boat.liftMoving);
 		At(-2);
@@ -241,8 +241,8 @@ public class PuzzleTests : EngineTest
 		BombDrop bombs = null;
 		Scene("Level108", l =>
 		{
-			boat = Obj("Boat", -30, -30);
-			Add<LiftHorizontal>(Kid(boat, "Lift", typeof(AudioSource), typeof(Animator)), ("Collider", boat.transform));
+			(boat = Obj("Boat", -30, -30)).AddComponent<Animator>();
+			Add<LiftHorizontal>(boat, ("Collider", boat.transform));
 			Add<Level108Motorboat>(boat, ("boatBase", boat.transform), ("boatCollider", boat.transform), W(Put<BackgroundFan>()));
 
 			for (int i = 0; i < 3; i++) Kid((tvs[i] = Put<Tv>(0, ("Sprites", Sprites(10)))).gameObject, "Number", typeof(SpriteRenderer));
@@ -256,10 +256,10 @@ public class PuzzleTests : EngineTest
 				if (i < 4) SetField(c, "numberSprite" + i, Sr(light));
 				int add = i == 1 ? 1 : 0;
 				StandAt(10 + 10 * i, Put<Level108StandTv>(0, ("add1", add), ("add2", add), ("add3", add), ("tv1", tvs[0]), ("tv2", tvs[1]), ("tv3", tvs[2]),
-					("detLight", light), ("level108Controller", c)).gameObject);
+					("detLight", light), ("level108Controller", c)));
 			}
 			CutoutAt(10, c);
-			StandAt(60, c.gameObject);
+			StandAt(60, c);
 
 			GameObject lines = Make("Lines", typeof(Renderer)), box = Make("BombBoxDrop");
 			CutoutAt(80, vintage = Put<Level108VintageSwitch>(0, ("Line1", lines), ("Line2", lines)));
@@ -285,7 +285,7 @@ public class PuzzleTests : EngineTest
 		for (int i = 0; i < 5; i++) UseAt(20);
 		NotNull(follow.trackingObject);
 
-		// Detonator: three lights do nothing, four swap the barricade.
+		// Detonator: four lights swap the barricade.
 		for (int i = 0; i < 4; i++)
 		{
 			UseAt(20 + 10 * i);
@@ -294,7 +294,7 @@ public class PuzzleTests : EngineTest
 			Equal(i == 3, wall.activeSelf);
 		}
 
-		// With three bombs held the vintage switch snaps back; the drop lays bomb boxes.
+		// The vintage switch and drop.
 		for (int n = 3; n >= 0; n -= 3)
 		{
 			bombs.bombCount = n;
@@ -348,20 +348,20 @@ public class PuzzleTests : EngineTest
 			CutoutAt(30, Put<Level109CardController>(0, ("Cards", cards)));
 
 			var w = new Level109Wheel[3];
-			for (int i = 0; i < 3; i++) StandAt(40 + 10 * i, (w[i] = Put<Level109Wheel>()).gameObject);
+			for (int i = 0; i < 3; i++) StandAt(40 + 10 * i, w[i] = Put<Level109Wheel>());
 			GameObject wheel = Obj("Big", 0), cut = Make("Cut"), bar = Obj("Power", 80), pf = Obj("Platform", 0, -40);
 			wheel.AddComponent<Sound2D>();
 			var bw = Add<Level109WheelBig>(Kid(wheel, "Wheel"), ("answer1", 36f), ("answer2", 72f), ("Level109Wheel1", w[0]), ("Level109Wheel2", w[1]), ("Level109Wheel3", w[2]),
 				("CameraAction", big = Put<CameraAction>()), ("Symbols", none));
 			Add<Level109CameraAction>(cut, ("Dice", dice), W(bw), W(rockets), W(Put<Level109Camera>(0, W(lift))));
 			(power = Add<Level109Power>(bar, ("useObject", cut))).white = Kid(bar, "White").transform;
-			StandAt(80, bar);
+			StandAt(80, power);
 			(platform = Add<LiftHorizontal>(pf, ("Collider", pf.transform))).minDistance = -30;
 			Put<Level109Finish>(0, ("platform", pf.transform));
 			Ground(10, -33);
 		});
 
-		// Spins fire rockets by their stops; the fifth shows the dice and locks the machine.
+		// Rockets by the stops; the fifth spin shows the dice and locks.
 		int fired = 0;
 		for (int spin = 0; spin < 6; spin++)
 		{
@@ -378,7 +378,7 @@ public class PuzzleTests : EngineTest
 		UseAt(30);
 		True(cards[3].front && !cards[2].front);
 
-		// Slow presses are refilled; quick ones empty the power bar: the cutscene.
+		// Slow presses are refilled; quick ones run the cutscene.
 		for (int i = 0; i < 10; i++) { UseAt(80); Run(0.5f); }
 		False(power.done);
 		for (int i = 0; i < 40 && !power.done; i++) UseAt(80);
@@ -387,7 +387,7 @@ public class PuzzleTests : EngineTest
 		Run(9.5f);
 		False(pc.blockHorizontalInputs);
 
-		// Dials 36-36-0 are wrong; 36-72-0 run the big wheel's CameraAction.
+		// Dials 36-36-0 fail; 36-72-0 run the big wheel's CameraAction.
 		foreach (float x in new[] { 40f, 50f, 50f }) { Null(follow.trackingObject); UseAt(x); Run(1); }
 		Same(big.transform, follow.trackingObject);
 
@@ -424,8 +424,7 @@ public class PuzzleTests : EngineTest
 		{
 			GameObject b = Obj("Beast", 5, 10), c = Obj("Comp", 0), schema = Make("Schema");
 			b.AddComponent<Rigidbody2D>();
-			Kid(b, "Body", typeof(Animator));
-			var gun = Put<BeastGunVertical>(5, ("beast", b), ("beastAnim", b.GetComponentInChildren<Animator>()), ("rocket", Prefab("Rocket", typeof(Rigidbody2D), typeof(Rocket)).rigidbody2D));
+			var gun = Put<BeastGunVertical>(5, ("beast", b), ("beastAnim", b.AddComponent<Animator>()), ("rocket", Prefab("Rocket", typeof(Rigidbody2D), typeof(Rocket)).rigidbody2D));
 			SetField(gun, "point", gun.transform);
 			(beast = Add<Beast>(b, ("head", Sr(gun)), W(gun), ("HP", 3))).gameObject.SetActive(false);
 
@@ -438,16 +437,16 @@ public class PuzzleTests : EngineTest
 			SpriteRenderer r = Sr(c.transform);
 			comp = Add<Level110Comp>(c, ("Screen0", Sr(Put<TvFlashing>())), ("Screen1", Sr(fans[0])), ("Screen2", Sr(fans[1])), ("Schema", schema), ("Middle", sp), ("Left", sp),
 				("Right", sp), ("Icons", fans), ("Balls", new SpriteRenderer[0]), ("Buttons", new[] { r, r, r }), ("ButtonsSprites", sp),
-				("CameraAction", Put<CameraAction>(0, ("useObject", c))), ("Platform1", p1), ("checkpoint", Make("C").AddComponent<BoxCollider2D>()));
+				W(Put<CameraAction>(0, ("useObject", c))), ("Platform1", p1), ("checkpoint", Make("C").AddComponent<BoxCollider2D>()));
 			SetField(comp, "BeastController", Put<BeastController>(0, W(beast), W(comp), W(Put<BossHealth>())));
 
 			countdown = Finale(out Level110Finish finish);
-			StandAt(50, finish.gameObject);
+			StandAt(50, finish);
 			(helper = Put<Helper>()).gameObject.SetActive(false);
 			Add<Level110Leaf>(leaf = Make("Leaf"), W(helper), W(countdown));
 		});
 
-		// The console boots; the boss comes; pressed again meanwhile, nothing.
+		// The console boots and the boss comes; a second press does nothing.
 		UseAt(2, -1);
 		Run(4.7f);
 		True(beast.gameObject.activeSelf);
@@ -455,7 +454,7 @@ public class PuzzleTests : EngineTest
 		Run(4);
 		False(comp.schema);
 
-		// Hits (Rocket's job) kill the boss; then the button shows the schema.
+		// Hits (Rocket's job) kill the boss; then the schema.
 		for (int i = 0; i < 3; i++) beast.Hurt();
 		Run(5);
 		UseAt(2, -1);
