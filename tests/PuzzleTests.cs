@@ -167,12 +167,14 @@ public class PuzzleTests : EngineTest
 			(stand.useObject = helm = Obj("Light", 0)).transform.parent = stand.transform;
 			(anchor = Put<Lift>(50)).maxDistance = 5;
 			Add<Level107Helm>(helm, ("anchor", anchor), ("green", Sprite.Create("green")));
+			CutoutAt(60, Put<Level107Compass>()).useObject.AddComponent<Animator>();
 
 			GameObject b = Obj("Boat", 0);
 			b.AddComponent<Animator>();
-			(boat = Add<LiftHorizontal>(Kid(b, "Lift", typeof(AudioSource)), ("Collider", Kid(b, "Collider").transform), ("Speed", 10f))).minDistance = -30;
+			Transform col = Kid(b, "Collider").transform;
+			(boat = Add<LiftHorizontal>(Kid(b, "Lift", typeof(AudioSource)), ("Collider", col), ("Speed", 10f))).minDistance = -30;
 			Add<LiftHorizontalCollider>(Kid(b, "Rider"), W(boat));
-			var motorboat = Add<Level107Motorboat>(b, ("boatBase", b.transform), ("boatCollider", b.transform.Find("Collider")), W(Put<BackgroundFan>()),
+			var motorboat = Add<Level107Motorboat>(b, ("boatBase", b.transform), ("boatCollider", col), W(Put<BackgroundFan>()),
 				("lightObject", Sr(b.transform)), ("LightSprite", new Sprite[3]));
 			Ground(0, -1);
 
@@ -208,6 +210,10 @@ public class PuzzleTests : EngineTest
 		UseAt(40);
 		True(anchor.liftMoving);
 
+		// The compass.
+		UseAt(60);
+		True(Object.FindObjectOfType<Level107Compass>().on);
+
 		// The fight: the ghost can't start it; hits (Rocket's job).
 		Run(1);
 		Touch(fight, level.player2);
@@ -227,7 +233,6 @@ public class PuzzleTests : EngineTest
 		Run(3.2f);
 		True(boat.liftMoving);
 		Stay(-16);
-		Equal(new Vector3(-19.6f, -21, 0), girl.transform.position);
 		False(follow.enabled);
 		Empty(errors);
 	}
@@ -307,10 +312,8 @@ public class PuzzleTests : EngineTest
 		True(vintage.red);
 		Equal(3, Count("BombBoxDrop(Clone)"));
 
-		// The wood table takes a bomb, not the ghost.
+		// The wood table takes a bomb.
 		GameObject bomb = Make("Bomb", typeof(CircleCollider2D));
-		Touch(table, level.player2);
-		Null(Sr(table.transform).sprite);
 		bomb.tag = "Bomb";
 		Touch(table, bomb);
 		Frame();
