@@ -5,8 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Level106Speaker : MonoBehaviour
 {
-	[HideInInspector]
-	public bool on;
+	private bool on;
 
 	public void Use ()
 	{

@@ -6,8 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Level107Compass : MonoBehaviour
 {
-	[HideInInspector]
-	public bool on;
+	private bool on;
 
 	private Animator anim;
 

@@ -74,12 +74,11 @@ public class PuzzleTests : EngineTest
 	[Fact]
 	public void J28_Level106Puzzles()
 	{
-		GameObject pool = null, drum = null;
+		GameObject pool = null, drum = null, push0 = null;
 		AudioSource speaker = null;
 		Level106LightSwitch sw = null;
 		CameraAction action = null;
 		Lift lift = null;
-		GameObject push0 = null;
 		Scene("Level106", l =>
 		{
 			pool = Obj("Pool", 5, -17);
@@ -89,7 +88,7 @@ public class PuzzleTests : EngineTest
 				GameObject go = Obj("F", i, -17), push = Kid(go, "Push");
 				push.SetActive(false);
 				SetField(f, "FountainController" + (i + 1), Add<FountainController>(go, ("FountainParticle", go.AddComponent<ParticleSystem>()), ("FountainScript", push)));
-				push0 = push0 ?? push;
+				push0 ??= push;
 				go.AddComponent<Sound2D>();
 			}
 			speaker = Put<Level106Speaker>(70).audio;
@@ -105,7 +104,7 @@ public class PuzzleTests : EngineTest
 			{
 				Stand s = StandAt(100 + 10 * d, null);
 				var c = Add<Level106Controller>(s.gameObject, ("add", "" + d), ("tvLight", Sr(s)), ("CameraAction", action));
-				SetField(c, "level106Controller", first = first ?? c);
+				SetField(c, "level106Controller", first ??= c);
 			}
 			(lift = Put<Lift>(160)).maxDistance = 5;
 			StandAt(150, lift, "513");
@@ -212,7 +211,7 @@ public class PuzzleTests : EngineTest
 
 		// The compass.
 		UseAt(60);
-		True(Object.FindObjectOfType<Level107Compass>().on);
+		True(Object.FindObjectOfType<Level107Compass>().audio.isPlaying);
 
 		// The fight: the ghost can't start it; hits (Rocket's job).
 		Run(1);
