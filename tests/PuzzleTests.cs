@@ -16,7 +16,7 @@ public class PuzzleTests : EngineTest
 
 	void Scene(string name, Action<LevelScene> extra)
 	{
-		level = new LevelScene(l => { l.camera.AddComponent<CameraFollow>(); l.panel.finish = Make("Finish", typeof(Finish)); extra(l); }, name);
+		level = new LevelScene(extra, name);
 		Frames(2);
 	}
 
@@ -29,6 +29,8 @@ public class PuzzleTests : EngineTest
 		go.audio.playOnAwake = false;
 		return go;
 	}
+
+	static BossHealth Boss() => Put<BossHealth>(0, ("healthPanel", Make("BossPanel")), ("bar", Make("Bar").AddComponent<UnityEngine.UI.Image>()));
 
 	static T Put<T>(float x = 0, params (string, object)[] f) where T : Component => Add<T>(Obj(typeof(T).Name, x), f);
 
@@ -183,7 +185,7 @@ public class PuzzleTests : EngineTest
 			pilot = Add<Pilot>(ship, ("head", Sr(ship.transform)), ("lightOn", Make("Light")), ("heal", heal.AddComponent<ParticleSystem>()));
 			Door door = Put<Door>();
 			door.gameObject.SetActive(false);
-			fight = Add<PirateController>(Make("Fight"), W(door), W(pilot), W(Put<BossHealth>()), ("shield", shield), ("shieldPrefab", shield),
+			fight = Add<PirateController>(Make("Fight"), W(door), W(pilot), W(Boss()), ("shield", shield), ("shieldPrefab", shield),
 				W(motorboat)).gameObject;
 		});
 
@@ -440,7 +442,7 @@ public class PuzzleTests : EngineTest
 			comp = Add<Level110Comp>(c, ("Screen0", Sr(Put<TvFlashing>())), ("Screen1", Sr(fans[0])), ("Screen2", Sr(fans[1])), ("Schema", schema), ("Middle", sp), ("Left", sp),
 				("Right", sp), ("Icons", fans), ("Balls", new SpriteRenderer[0]), ("Buttons", new[] { r, r, r }), ("ButtonsSprites", sp),
 				W(Put<CameraAction>(0, ("useObject", c))), ("Platform1", p1), ("checkpoint", Make("C").AddComponent<BoxCollider2D>()));
-			SetField(comp, "BeastController", Put<BeastController>(0, W(beast), W(comp), W(Put<BossHealth>())));
+			SetField(comp, "BeastController", Put<BeastController>(0, W(beast), W(comp), W(Boss())));
 
 			countdown = Finale(out Level110Finish finish);
 			StandAt(50, finish);
