@@ -233,6 +233,7 @@ public class PlayerTests : EngineTest
 	public void J15_RocketsHurtTheGirlAndHerShotKills()
 	{
 		Tower tower = null;
+		Transform bar = null;
 		var level = new L(l =>
 		{
 			GameObject t = new GameObject("Tower", typeof(BoxCollider2D), typeof(AudioSource));
@@ -242,6 +243,8 @@ public class PlayerTests : EngineTest
 			GameObject point = L.Child(t, "Point", new Vector3(0.5f, 0, 0));
 			L.Add<TowerGun>(t, ("rocket", L.Explosive<Rocket>("Rocket").GetComponent<Rigidbody2D>()), ("point", point));
 			tower = L.Add<Tower>(t, ("point", point.transform), ("topLimit", 5f), ("bottomLimit", -5f));
+			GameObject barOver = L.Child(t, "HealthBar", Vector3.up);
+			L.Add<EnemyHealthBar>(barOver, ("bar", bar = L.Child(barOver, "Bar", Vector3.zero).transform));
 			L.Add<BlindPool>(new GameObject("BlindPool"), ("blind", EngineHost.Prefab(Blind(Vector3.zero))), ("amount", 1));
 			GameObject spawner = new GameObject("BlindSpawner");
 			L.Child(spawner, "spawnPos", new Vector3(3, 0, 0));
@@ -276,8 +279,11 @@ public class PlayerTests : EngineTest
 			shot = Object.FindObjectsOfType<Rocket>().Single(r => r.rigidbody2D.velocity.x < 0);
 			Hit(shot.gameObject, tower.gameObject);
 			EngineHost.Frame();
+			// The bar over the tower shows its share of hit points left.
+			Assert.Equal((2 - i) / 3f, bar.localScale.x, 3);
 		}
 		EngineHost.Frame();
+		Assert.False(bar.gameObject.activeSelf);
 		Assert.True(tower.dead);
 		Assert.Equal(2, score.scoreKills);
 		Assert.Equal("2/0", level.uiKills.text);

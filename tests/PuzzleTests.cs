@@ -30,7 +30,7 @@ public class PuzzleTests : EngineTest
 		return go;
 	}
 
-	static BossHealth Boss() => Put<BossHealth>(0, ("healthPanel", Make("BossPanel")), ("bar", Make("Bar").AddComponent<UnityEngine.UI.Image>()));
+	static BossHealth Boss(Component boss) => Put<BossHealth>(0, ("healthPanel", Make("BossPanel")), ("bar", Make("Bar").AddComponent<UnityEngine.UI.Image>()), W(boss));
 
 	static T Put<T>(float x = 0, params (string, object)[] f) where T : Component => Add<T>(Obj(typeof(T).Name, x), f);
 
@@ -185,7 +185,7 @@ public class PuzzleTests : EngineTest
 			pilot = Add<Pilot>(ship, ("head", Sr(ship.transform)), ("lightOn", Make("Light")), ("heal", heal.AddComponent<ParticleSystem>()));
 			Door door = Put<Door>();
 			door.gameObject.SetActive(false);
-			fight = Add<PirateController>(Make("Fight"), W(door), W(pilot), W(Boss()), ("shield", shield), ("shieldPrefab", shield),
+			fight = Add<PirateController>(Make("Fight"), W(door), W(pilot), W(Boss(pilot)), ("shield", shield), ("shieldPrefab", shield),
 				W(motorboat)).gameObject;
 		});
 
@@ -222,7 +222,13 @@ public class PuzzleTests : EngineTest
 		At(5);
 		Touch(fight, girl);
 		True(pilot.gameObject.activeSelf);
-		Run(1);
+		Run(3.1f);
+		// The boss panel opens, and its bar follows the pilot's hit points.
+		BossHealth boss = Object.FindObjectOfType<BossHealth>();
+		True(boss.opened);
+		pilot.Hurt();
+		Frame();
+		InRange(GetField<UnityEngine.UI.Image>(boss, "bar").fillAmount, 0.01f, 0.99f);
 		for (int i = 0; i < 10; i++) pilot.Hurt();
 		Run(2.1f);
 		True(pilot.dead);
@@ -442,7 +448,7 @@ public class PuzzleTests : EngineTest
 			comp = Add<Level110Comp>(c, ("Screen0", Sr(Put<TvFlashing>())), ("Screen1", Sr(fans[0])), ("Screen2", Sr(fans[1])), ("Schema", schema), ("Middle", sp), ("Left", sp),
 				("Right", sp), ("Icons", fans), ("Balls", new SpriteRenderer[0]), ("Buttons", new[] { r, r, r }), ("ButtonsSprites", sp),
 				W(Put<CameraAction>(0, ("useObject", c))), ("Platform1", p1), ("checkpoint", Make("C").AddComponent<BoxCollider2D>()));
-			SetField(comp, "BeastController", Put<BeastController>(0, W(beast), W(comp), W(Boss())));
+			SetField(comp, "BeastController", Put<BeastController>(0, W(beast), W(comp), W(Boss(beast))));
 
 			countdown = Finale(out Level110Finish finish);
 			StandAt(50, finish);
