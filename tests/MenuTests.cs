@@ -65,6 +65,21 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
+	public void TheDemoUnlocksNoFurtherThanLevel104AndMarksTheRestNotInDemo()
+	{
+		DevSettings.demo = true;
+		for (int i = 1; i <= 11; i++) PlayerPrefs.SetInt("Level1" + i.ToString("00"), 50);
+		var m = Menu();
+		Keys(KeyCode.Return);
+		Assert.True(m.levels[4].interactable);
+		Assert.Equal("50%", m.levelsText[4].text);
+		Assert.False(m.levels[5].interactable);
+		Assert.Equal(LanguageManager.GetText("notInDemo"), m.levelsText[5].text);
+		Assert.Equal("demoGlassGrey", m.levels[11].spriteState.disabledSprite.name);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
 	public void J01_SplashFadesInAndOutThenMainMenuBecomesActive()
 	{
 		Scenes.Register();

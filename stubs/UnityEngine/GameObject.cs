@@ -39,8 +39,22 @@ namespace UnityEngine
 
 		internal void Attach(Component c)
 		{
+			// A UI component turns the transform into a RectTransform, as its RequireComponent does.
+			if (c is UnityEngine.UI.Graphic && !(tr is RectTransform)) ToRectTransform();
 			c.owner = this;
 			components.Add(c);
+		}
+
+		void ToRectTransform()
+		{
+			RectTransform rect = new RectTransform();
+			rect.CopyLocal(tr);
+			rect.owner = this;
+			components[components.IndexOf(tr)] = rect;
+			if (tr.parentTr != null) tr.parentTr.children[tr.parentTr.children.IndexOf(tr)] = rect;
+			rect.parentTr = tr.parentTr;
+			foreach (Transform child in tr.children) { child.parentTr = rect; rect.children.Add(child); }
+			tr = rect;
 		}
 
 		public GameObject gameObject { get { return this; } }
