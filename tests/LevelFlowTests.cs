@@ -8,16 +8,6 @@ using Xunit;
 public class LevelFlowTests : EngineTest
 {
 	/// <summary>The Loading scene: its spinner (Image, Text) and the canvas it fades.</summary>
-	static void RegisterLoading()
-	{
-		EngineHost.RegisterScene("Loading", () =>
-		{
-			GameObject go = new GameObject("Loading", typeof(CanvasGroup), typeof(Loading));
-			LevelScene.UiText(go, "Text");
-			LevelScene.Child(go, "Spinner", Vector3.zero).AddComponent<Image>();
-		});
-	}
-
 	static Collider2D Col(GameObject go) { return go.GetComponent<Collider2D>(); }
 
 	[Fact]
@@ -66,7 +56,7 @@ public class LevelFlowTests : EngineTest
 	[Fact]
 	public void J12_WaterShowsTheDeathPanelAndRestartReloads_ACheckpointRespawnsInstead()
 	{
-		RegisterLoading();
+		Scenes.Register();
 		GameObject water = null, cp = null;
 		Hatch hatch = null;
 		var l = new LevelScene(s =>
@@ -138,41 +128,13 @@ public class LevelFlowTests : EngineTest
 		Assert.Empty(EngineHost.errors);
 	}
 
-	Button[] levels;
-	Text[] levelsText;
-
-	/// <summary>The main menu with its level grid (buttons from index 2 locked) and the Play button.</summary>
-	void RegisterMainMenu()
-	{
-		EngineHost.RegisterScene("MainMenu", () =>
-		{
-			GameObject es = new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
-			GameObject m = new GameObject("Menu", typeof(AudioSource), typeof(Animator));
-			MainMenuController c = m.AddComponent<MainMenuController>();
-			levels = Enumerable.Range(0, 13).Select(i => LevelScene.UiButton(m, "Level" + i, null)).ToArray();
-			foreach (Button b in levels.Skip(2)) b.interactable = false;
-			levelsText = Enumerable.Range(0, 12).Select(i => LevelScene.UiText(m, "Percent" + i)).ToArray();
-			GameObject main = LevelScene.Child(m, "Main", Vector3.zero), press = LevelScene.Child(m, "Press", Vector3.zero);
-			press.SetActive(false);
-			foreach (var f in new (string, object)[] { ("uiMainPanel", main), ("uiPlayPanel", LevelScene.Child(m, "Play", Vector3.zero)),
-				("Animator", m.GetComponent<Animator>()), ("logo", main.transform), ("uiPlay", LevelScene.UiButton(main, "Play", c.Play)),
-				("uiLevel1", levels[1]), ("uiResolutionSlider", LevelScene.Child(m, "Res", Vector3.zero).AddComponent<Slider>()),
-				("uiOptionsBackText", LevelScene.UiText(m, "Back")), ("eventSystem", es.GetComponent<EventSystem>()),
-				("uiFinalPanelPress", press), ("levels", levels), ("levelsText", levelsText),
-				("levelsImage", levelsText.Select(t => t.gameObject.AddComponent<Image>()).ToArray()), ("puppet", LevelScene.Prefab("Puppet")) })
-				EngineHost.SetField(c, f.Item1, f.Item2);
-		});
-	}
-
 	[Fact]
 	public void J21_Level109FinishStoresThePercentAndTheMenuShowsItAndUnlocksTheNext()
 	{
-		RegisterLoading();
-		RegisterMainMenu();
+		Scenes.Register();
 		PlayerPrefs.SetInt("Level108", 50);
 		var l = new LevelScene(s =>
 		{
-			s.camera.AddComponent<CameraFollow>();
 			GameObject platform = new GameObject("Platform", typeof(AudioSource));
 			LevelScene.Add<LiftHorizontal>(platform, ("minDistance", -20f), ("maxDistance", 20f));
 			LevelScene.Add<Level109Finish>(new GameObject("Level109Finish"), ("platform", platform.transform));
@@ -192,9 +154,9 @@ public class LevelFlowTests : EngineTest
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.False(BlockInputs.blockInputs);
 		EngineHost.Tap(KeyCode.Return);
-		Assert.Equal("75%", levelsText[9].text);
-		Assert.True(levels[10].interactable);
-		Assert.False(levels[11].interactable);
+		Assert.Equal("75%", Scenes.menu.levelsText[9].text);
+		Assert.True(Scenes.menu.levels[10].interactable);
+		Assert.False(Scenes.menu.levels[11].interactable);
 		Assert.Empty(EngineHost.errors);
 	}
 
