@@ -51,7 +51,6 @@ public class MainMenuScene
 		{
 			string name = "Level1" + i.ToString("00");
 			Button b = levels[i] = Scenes.Child(playPanel, name, i > 0 && i < 12).AddComponent<Button>();
-			b.image = b.gameObject.AddComponent<Image>();
 			b.spriteState = glass;
 			b.interactable = i == 1;
 			b.onClick.AddListener(() => c.LoadLevel(name));

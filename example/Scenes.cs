@@ -98,7 +98,6 @@ public static class Scenes
 	public static Button Button(GameObject parent, string name, string key, UnityAction onClick)
 	{
 		Button b = Child(parent, name).AddComponent<Button>();
-		b.image = b.gameObject.AddComponent<Image>();
 		if (onClick != null) b.onClick.AddListener(onClick);
 		Text t = Label(b.gameObject, "Text", name, key);
 		if (key == null) t.gameObject.AddComponent<UIText>().fontOnly = true;

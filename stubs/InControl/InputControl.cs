@@ -19,7 +19,6 @@ namespace InControl
 		public InputControlType Target { get; private set; }
 
 		/// <summary>The name shown to the player: "A", "Left Bumper", "DPad Left".</summary>
-		public string Handle { get { return NameOf(Target); } }
 
 		/// <summary>0 or 1 for a button; the axis value for an axis (-1..1); 0..1 for a stick or D-pad direction.</summary>
 		public float Value { get { return Read(false); } }
@@ -38,7 +37,6 @@ namespace InControl
 			}
 		}
 
-		public bool WasReleased { get { return !IsPressed && Math.Abs(LastValue) > threshold; } }
 
 		float Read(bool lastFrame)
 		{

@@ -47,10 +47,6 @@ namespace InControl
 		public InputControl Action3 { get { return GetControl(InputControlType.Action3); } }
 		public InputControl Action4 { get { return GetControl(InputControlType.Action4); } }
 		public InputControl Command { get { return GetControl(InputControlType.Command); } }
-		public InputControl DPadUp { get { return GetControl(InputControlType.DPadUp); } }
-		public InputControl DPadDown { get { return GetControl(InputControlType.DPadDown); } }
-		public InputControl DPadLeft { get { return GetControl(InputControlType.DPadLeft); } }
-		public InputControl DPadRight { get { return GetControl(InputControlType.DPadRight); } }
 		public InputControl DPadX { get { return GetControl(InputControlType.DPadX); } }
 		public InputControl DPadY { get { return GetControl(InputControlType.DPadY); } }
 		public InputControl LeftStickX { get { return GetControl(InputControlType.LeftStickX); } }

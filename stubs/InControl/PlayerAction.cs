@@ -41,7 +41,6 @@ namespace InControl
 			return true;
 		}
 
-		public bool RemoveBinding(BindingSource binding) { return bindings.Remove(binding); }
 		public void ClearBindings() { bindings.Clear(); }
 
 		public void ResetBindings()
@@ -89,7 +88,6 @@ namespace InControl
 		}
 
 		/// <summary>Waits, from the next frame on, for a key or control to bind (see BindingListenOptions).</summary>
-		public void ListenForBinding() { ListenForBindingReplacing(null); }
 
 		/// <summary>As ListenForBinding; a new binding of the same type as this one takes its place.</summary>
 		public void ListenForBindingReplacing(BindingSource binding) { Owner.StartListening(this, binding); }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
@@ -26,12 +25,9 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; }
 		public static int loadedLevel { get; internal set; }
 		public static bool runInBackground;
-		public static int targetFrameRate = -1;
-		public static bool isLoadingLevel { get { return EngineHost.loads.Count > 0; } }
 		public static int levelCount { get { return EngineHost.sceneOrder.Count; } }
 		/// <summary>True once Quit was called; the host stops then.</summary>
 		public static bool quitting { get; private set; }
-		public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
 
 		public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
 		public static void LoadLevel(int index) { EngineHost.LoadLevel(index >= 0 && index < levelCount ? EngineHost.sceneOrder[index] : "#" + index); }
@@ -51,7 +47,6 @@ namespace UnityEngine
 		public float progress { get; private set; }
 		public bool isDone { get; private set; }
 		public bool allowSceneActivation = true;
-		public int priority;
 
 		internal AsyncOperation(string scene)
 		{
@@ -146,7 +141,6 @@ namespace UnityEngine
 		public static bool lockCursor;
 		/// <summary>The resolutions the display offers; the host may set them.</summary>
 		public static Resolution[] resolutions;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		internal static void Reset()
 		{
@@ -160,18 +154,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static int graphicsMemorySize = 1024;
-		public static int systemMemorySize = 4096;
-		public static string operatingSystem = Environment.OSVersion.ToString();
-	}
-
-	public static class QualitySettings
-	{
-		public static int vSyncCount;
-		public static int antiAliasing;
-		static int level = 3;
-		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int l) { level = l; }
-		public static void SetQualityLevel(int l, bool applyExpensiveChanges) { level = l; }
 	}
 
 	public static class Debug
@@ -179,10 +161,6 @@ namespace UnityEngine
 		/// <summary>Whether Log writes to the console (the host may silence it).</summary>
 		public static bool echo = true;
 		public static void Log(object message) { if (echo) Console.WriteLine(message); }
-		public static void LogWarning(object message) { if (echo) Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-		public static void LogException(Exception e) { Console.Error.WriteLine(e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 	}
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public float minDistance = 1f, maxDistance = 500f;
-		public bool ignoreListenerVolume, ignoreListenerPause;
 		float startedAt = -1;
 		float playedBefore;
 		bool playing, paused;
@@ -46,10 +44,6 @@ namespace UnityEngine
 		public void Play() { if (paused) { UnPause(); return; } playing = true; playedBefore = 0; startedAt = Time.time; }
 		public void Play(ulong delay) { Play(); }
 		public void PlayDelayed(float delay) { Play(); startedAt = Time.time + delay; playedBefore = 0; }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
-		/// <summary>The last clip played as a one-shot (state for the host to read).</summary>
-		public AudioClip lastOneShot;
 		public void Pause()
 		{
 			if (!playing || paused) return;
@@ -73,6 +67,5 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return owner.GetComponent(t); }
@@ -63,23 +62,18 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
-
 	/// <summary>A running coroutine: a stack of enumerators, the innermost on top.</summary>
 	public class Coroutine : YieldInstruction
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly string methodName;
 		internal readonly MonoBehaviour owner;
 		internal object waitingOn;
 		internal float resumeAt;
 		internal int startedFrame;
 		internal bool done;
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.methodName = methodName;
 			stack.Push(routine);
 		}
 	}
@@ -90,24 +84,17 @@ namespace UnityEngine
 		[EngineLink] internal bool started;
 		[EngineLink] internal bool awoken;
 
-		public static void print(object message) { Debug.Log(message); }
-
-		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator routine = (IEnumerator)EngineHost.Invoke(this, methodName, value);
-			return EngineHost.StartCoroutine(this, routine, methodName);
+			return EngineHost.StartCoroutine(this, routine);
 		}
-		public void StopCoroutine(string methodName) { coroutines.ForEach(c => { if (c.methodName == methodName) c.done = true; }); }
-		public void StopCoroutine(IEnumerator routine) { coroutines.ForEach(c => { if (c.stack.Contains(routine)) c.done = true; }); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { coroutines.ForEach(c => c.done = true); }
 
-		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 	}
 }

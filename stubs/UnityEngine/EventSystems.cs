@@ -7,11 +7,9 @@ namespace UnityEngine.EventSystems
 {
 	public interface IEventSystemHandler { }
 	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-	public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
 	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 	public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
 	public enum MoveDirection { Left, Up, Right, Down, None }
 
@@ -24,8 +22,6 @@ namespace UnityEngine.EventSystems
 	{
 		readonly EventSystem system;
 		public BaseEventData(EventSystem eventSystem) { system = eventSystem; }
-		public bool used { get; private set; }
-		public void Use() { used = true; }
 		public GameObject selectedObject
 		{
 			get { return system != null ? system.currentSelectedGameObject : null; }
@@ -36,25 +32,21 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public Vector2 position;
 	}
 
 	public class AxisEventData : BaseEventData
 	{
 		public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public MoveDirection moveDir;
-		public Vector2 moveVector;
 	}
 
 	public static class ExecuteEvents
 	{
 		public delegate void EventFunction<T>(T handler, BaseEventData eventData);
 		public static EventFunction<ISubmitHandler> submitHandler { get { return (h, d) => h.OnSubmit(d); } }
-		public static EventFunction<ICancelHandler> cancelHandler { get { return (h, d) => h.OnCancel(d); } }
 		public static EventFunction<ISelectHandler> selectHandler { get { return (h, d) => h.OnSelect(d); } }
 		public static EventFunction<IDeselectHandler> deselectHandler { get { return (h, d) => h.OnDeselect(d); } }
 		public static EventFunction<IMoveHandler> moveHandler { get { return (h, d) => h.OnMove((AxisEventData)d); } }
-		public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return (h, d) => h.OnPointerClick((PointerEventData)d); } }
 
 		/// <summary>Sends the event to every active, enabled handler on the object; false when there was none.</summary>
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
@@ -71,7 +63,6 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current { get; set; }
 		public GameObject firstSelectedGameObject;
 		public bool sendNavigationEvents = true;
-		public int pixelDragThreshold = 5;
 		GameObject selected, lastSelected;
 
 		public GameObject currentSelectedGameObject { get { return selected; } }
@@ -107,8 +98,6 @@ namespace UnityEngine.EventSystems
 
 	public class StandaloneInputModule : BaseInputModule
 	{
-		public string submitButton = "Submit";
-		public string cancelButton = "Cancel";
 
 		public override void Process()
 		{
@@ -124,8 +113,7 @@ namespace UnityEngine.EventSystems
 				ExecuteEvents.Execute(target, new AxisEventData(system) { moveDir = dir }, ExecuteEvents.moveHandler);
 				return;
 			}
-			if (Input.GetButtonDown(submitButton)) ExecuteEvents.Execute(target, new BaseEventData(system), ExecuteEvents.submitHandler);
-			else if (Input.GetButtonDown(cancelButton)) ExecuteEvents.Execute(target, new BaseEventData(system), ExecuteEvents.cancelHandler);
+			if (Input.GetButtonDown("Submit")) ExecuteEvents.Execute(target, new BaseEventData(system), ExecuteEvents.submitHandler);
 		}
 	}
 }

@@ -64,8 +64,6 @@ namespace UnityEngine
 		{
 			get { return activeSelfFlag && !destroyed && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -140,10 +138,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.destroyed && EngineHost.Call((MonoBehaviour)c, method, value, true)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
-		}
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in Hierarchy(false).ToArray()) g.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// The Unity 4 shortcuts

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(string name) { return down.Any(k => KeyName(k) == name); }
 		public static bool GetKey(string name) { return held.Any(k => KeyName(k) == name); }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static bool anyKey { get { return held.Count > 0; } }
 		public static float GetAxisRaw(string axis) { float v; return axes.TryGetValue(axis, out v) ? v : 0f; }
 		internal static float GetAxisRawLastFrame(string axis) { float v; return lastAxes.TryGetValue(axis, out v) ? v : 0f; }
 		public static string[] GetJoystickNames() { return joysticks; }
@@ -29,7 +28,6 @@ namespace UnityEngine
 			switch (button)
 			{
 				case "Submit": return down.Contains(KeyCode.Return) || down.Contains(KeyCode.KeypadEnter) || down.Contains(KeyCode.JoystickButton0);
-				case "Cancel": return down.Contains(KeyCode.Escape) || down.Contains(KeyCode.JoystickButton1);
 				case "Pauser": return down.Contains(KeyCode.Escape);
 			}
 			return false;

@@ -8,17 +8,10 @@ using System.Linq;
 namespace UnityEngine
 {
 	public class Texture : Object { public int width = 64, height = 64; }
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int w, int h) { width = w; height = h; }
-	}
 
 	/// <summary>A blank placeholder image with a name.</summary>
 	public class Sprite : Object
 	{
-		public Texture2D texture;
-		public Rect rect;
 		public static Sprite Create(string name) { return new Sprite { name = name }; }
 	}
 
@@ -27,9 +20,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
-		public Vector2 mainTextureScale = Vector2.one;
-		public Material() { }
-		public Material(Material m) { color = m.color; mainTexture = m.mainTexture; mainTextureOffset = m.mainTextureOffset; }
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
 		public void SetColor(string n, Color c) { values[n] = c; if (n == "_Color") color = c; }
 		public Color GetColor(string n) { object v; return values.TryGetValue(n, out v) ? (Color)v : color; }
@@ -45,10 +35,8 @@ namespace UnityEngine
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class SpriteRenderer : Renderer
@@ -57,9 +45,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public class LineRenderer : Renderer { }
-	public class MeshRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time = 5; }
 
 	public class ParticleSystem : Component
 	{
@@ -72,14 +57,11 @@ namespace UnityEngine
 		public int maxParticles = 1000;
 		bool playing = true;
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 		public void Play() { playing = true; }
 		public void Play(bool withChildren) { playing = true; }
 		public void Stop() { playing = false; }
 		public void Stop(bool withChildren) { playing = false; }
 		public void Pause() { playing = false; }
-		public void Clear() { }
-		public void Emit(int count) { }
 	}
 
 	public class LensFlare : Behaviour
@@ -93,15 +75,10 @@ namespace UnityEngine
 	/// <summary>Legacy animation: Play marks it playing (there are no curves).</summary>
 	public class Animation : Behaviour
 	{
-		public bool playAutomatically = true;
-		public string lastPlayed;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
-		public bool Play() { playing = true; lastPlayed = ""; return true; }
-		public bool Play(string clip) { playing = true; lastPlayed = clip; return true; }
+		public bool Play() { playing = true; return true; }
 		public void Stop() { playing = false; }
-		public void Stop(string clip) { playing = false; }
-		public bool IsPlaying(string clip) { return playing && lastPlayed == clip; }
 	}
 
 	public class RuntimeAnimatorController : Object { }
@@ -112,16 +89,13 @@ namespace UnityEngine
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1;
-		public bool applyRootMotion;
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public void SetTrigger(string n) { parameters[n] = true; }
-		public void ResetTrigger(string n) { parameters[n] = false; }
 		public void SetBool(string n, bool v) { parameters[n] = v; }
 		public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
 		public void SetFloat(string n, float v) { parameters[n] = v; }
 		public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) && v is float ? (float)v : 0f; }
 		public void SetInteger(string n, int v) { parameters[n] = v; }
-		public int GetInteger(string n) { object v; return parameters.TryGetValue(n, out v) && v is int ? (int)v : 0; }
 		public void Play(string state) { parameters["state:" + state] = true; }
 		/// <summary>Whether a trigger was set and not reset (for the host to read).</summary>
 		public bool IsTriggered(string n) { return GetBool(n); }
@@ -132,8 +106,6 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
-		public Color backgroundColor = Color.black;
 		public float depth;
 		public static Camera main
 		{
@@ -154,8 +126,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (v.x - 0.5f) * 2 * orthographicSize * aspect, c.y + (v.y - 0.5f) * 2 * orthographicSize, c.z + v.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
 	}
 
 	public class Font : Object
@@ -202,7 +172,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
 			return (Object[])a;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public class GUIStyle { public string name; public GUIStyle() { } public GUIStyle(string n) { name = n; } }
@@ -226,6 +195,5 @@ namespace UnityEngine
 		public static void Label(Rect r, string text) { labels.Add(text); }
 		public static void Label(Rect r, string text, string style) { labels.Add(text); }
 		public static void Label(Rect r, string text, GUIStyle style) { labels.Add(text); }
-		public static void DrawTexture(Rect r, Texture t) { }
 	}
 }

@@ -19,13 +19,11 @@ namespace UnityEngine
 			if (i < 0 && name != "") { names.Add(name); i = names.Count - 1; }
 			return i;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
 	}
 
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
 		internal virtual bool Contains(Vector2 local) { return false; }
 		/// <summary>Whether the world segment a-b touches the shape; t is where along it (0..1).</summary>
 		internal bool Cut(Vector2 a, Vector2 b, out float t)
@@ -85,37 +83,25 @@ namespace UnityEngine
 		}
 	}
 
-	public class PolygonCollider2D : Collider2D { }
-	public class EdgeCollider2D : Collider2D { }
-
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
 		public Vector2 point;
-		public float fraction;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
-
-	public class ContactPoint2D { public Vector2 point; public Vector2 normal; public Collider2D collider; public Collider2D otherCollider; }
 
 	/// <summary>What OnCollisionEnter2D/Stay2D receive; the host sends it.</summary>
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public ContactPoint2D[] contacts = new ContactPoint2D[0];
-		public Vector2 relativeVelocity;
 		public Collision2D(Collider2D collider) { this.collider = collider; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics2D
 	{
-		public static Vector2 gravity = new Vector2(0, -9.81f);
-
 		static IEnumerable<Collider2D> Colliders(int layerMask)
 		{
 			return Object.FindObjectsOfType<Collider2D>().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0);
@@ -131,7 +117,7 @@ namespace UnityEngine
 				if (c.Cut(start, end, out t) && t < bestT)
 				{
 					bestT = t;
-					best = new RaycastHit2D { collider = c, fraction = t, point = start + (end - start) * t };
+					best = new RaycastHit2D { collider = c, point = start + (end - start) * t };
 				}
 			return best;
 		}
@@ -141,13 +127,10 @@ namespace UnityEngine
 		{
 			return Colliders(layerMask).Where(c => c.OverlapPoint(point)).ToArray();
 		}
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = -1) { return OverlapPointAll(point, layerMask).FirstOrDefault(); }
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1)
 		{
 			return Colliders(layerMask).Where(c => c.OverlapPoint(point) || Vector2.Distance(c.transform.position, point) <= radius).ToArray();
 		}
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
-		public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true) { }
 	}
 
 	/// <summary>A body that keeps its velocity; AddForce and AddTorque change it as one physics step would.</summary>
@@ -156,32 +139,23 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float angularVelocity;
 		public float mass = 1f;
-		public float gravityScale = 1f;
-		public float drag, angularDrag = 0.05f;
 		public bool isKinematic;
 		public bool fixedAngle;
-		bool sleeping;
 
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
 			velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
-			sleeping = false;
 		}
 		public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
 		public void AddTorque(float torque, ForceMode2D mode)
 		{
 			if (!fixedAngle) angularVelocity += torque / mass * Mathf.Rad2Deg * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
 		}
-		public void MovePosition(Vector2 p) { transform.position = new Vector3(p.x, p.y, transform.position.z); }
-		public void Sleep() { sleeping = true; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
-		public bool IsAwake() { return !sleeping; }
 
 		internal void Step(float dt)
 		{
-			if (isKinematic || sleeping) return;
+			if (isKinematic) return;
 			transform.position += (Vector3)(velocity * dt);
 			if (!fixedAngle && angularVelocity != 0) transform.Rotate(0, 0, angularVelocity * dt);
 		}

@@ -40,8 +40,6 @@ namespace UnityEngine
 	{
 		public float alpha = 1f;
 		public bool interactable = true;
-		public bool blocksRaycasts = true;
-		public bool ignoreParentGroups;
 	}
 }
 
@@ -54,37 +52,22 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 		public Material material;
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
-		public void CrossFadeColor(Color c, float duration, bool ignoreTimeScale, bool useAlpha) { color = c; }
 	}
 
 	public abstract class MaskableGraphic : Graphic { }
-
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class Text : MaskableGraphic
 	{
 		string content = "";
 		public virtual string text { get { return content; } set { content = value ?? ""; } }
 		public Font font = Resources.GetBuiltinResource<Font>("Arial.ttf");
-		public int fontSize = 14;
-		public TextAnchor alignment;
-		public bool supportRichText = true;
-		public bool resizeTextForBestFit;
-		public float lineSpacing = 1;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Sprite overrideSprite;
-		public Type type;
-		public bool preserveAspect;
 		public float fillAmount = 1f;
 	}
-
-	public class RawImage : MaskableGraphic { public Texture texture; }
 
 	public struct SpriteState
 	{
@@ -106,8 +89,6 @@ namespace UnityEngine.UI
 		public bool interactable = true;
 		public Navigation navigation = new Navigation { mode = Navigation.Mode.Explicit };
 		public SpriteState spriteState;
-		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 		/// <summary>Whether this is the selected object (state for the host to read).</summary>
 		public bool selected { get; private set; }
 
@@ -118,7 +99,6 @@ namespace UnityEngine.UI
 			{
 				CanvasGroup g = t.GetComponent<CanvasGroup>();
 				if (g != null && !g.interactable) return false;
-				if (g != null && g.ignoreParentGroups) break;
 			}
 			return true;
 		}
@@ -151,23 +131,13 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Button : Selectable, ISubmitHandler
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
 		void Press() { if (IsActive() && IsInteractable()) onClick.Invoke(); }
-		public virtual void OnPointerClick(PointerEventData eventData) { Press(); }
 		public virtual void OnSubmit(BaseEventData eventData) { Press(); }
-	}
-
-	public class Toggle : Selectable, ISubmitHandler
-	{
-		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
-		public ToggleEvent onValueChanged = new ToggleEvent();
-		bool on;
-		public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(on); } }
-		public virtual void OnSubmit(BaseEventData eventData) { if (IsActive() && IsInteractable()) isOn = !isOn; }
 	}
 
 	/// <summary>A horizontal slider: left and right moves change its value, up and down navigate.</summary>
@@ -192,7 +162,6 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(v);
 			}
 		}
-		public float normalizedValue { get { return maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue); } }
 
 		public override void OnMove(AxisEventData eventData)
 		{
@@ -203,22 +172,12 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Scrollbar : Selectable { public float value, size = 1; }
-
 	public class ContentSizeFitter : UIBehaviour
 	{
-		public enum FitMode { Unconstrained, MinSize, PreferredSize }
-		public FitMode horizontalFit, verticalFit;
 	}
-
-	public class Mask : UIBehaviour { }
 
 	public class Shadow : UIBehaviour
 	{
 		public Color effectColor = new Color(0, 0, 0, 0.5f);
-		public Vector2 effectDistance = new Vector2(1, -1);
-		public bool useGraphicAlpha = true;
 	}
-
-	public class Outline : Shadow { }
 }
