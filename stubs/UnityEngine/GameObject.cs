@@ -130,9 +130,10 @@ namespace UnityEngine
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
-		/// <summary>Calls the method on every script of this object that has it.</summary>
+		/// <summary>Calls the method on every script of this object that has it; an inactive object gets none.</summary>
 		public void SendMessage(string method, object value, SendMessageOptions options)
 		{
+			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed && EngineHost.Call((MonoBehaviour)c, method, value, true)) received = true;

@@ -51,7 +51,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				if (t.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.components)
-					if (t.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)) found.Add(c);
+					if (t.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
 			}
 			// As in Unity, the array is of the type asked for, so "as AudioSource[]" works.
 			if (!typeof(Object).IsAssignableFrom(t)) return found.ToArray();

@@ -104,7 +104,7 @@ namespace UnityEngine
 	{
 		static IEnumerable<Collider2D> Colliders(int layerMask)
 		{
-			return Object.FindObjectsOfType<Collider2D>().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0);
+			return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
 		}
 
 		public static RaycastHit2D Linecast(Vector2 start, Vector2 end) { return Linecast(start, end, ~(1 << 2)); }
