@@ -161,6 +161,21 @@ public class LevelFlowTests : EngineTest
 	}
 
 	[Fact]
+	public void AFinishedLevelKeepsItsBestPercentAndFinishesOnce()
+	{
+		PlayerPrefs.SetInt("Level103", 90);
+		var l = new LevelScene(s => s.panel.killsMax = 4, "Level103");
+		EngineHost.Frames(2);
+		l.finish.FinishLevel(0);
+		EngineHost.Frame();
+		Assert.Equal(90, PlayerPrefs.GetInt("Level103"));
+		PlayerPrefs.SetInt("Level103", 10);
+		l.finish.FinishLevel(0);
+		EngineHost.Frame();
+		Assert.Equal(10, PlayerPrefs.GetInt("Level103"));
+	}
+
+	[Fact]
 	public void J22_SteamMergesLevelProgressBothWaysAndAwardsMedalsAndAchievementsOnce()
 	{
 		for (int i = 1; i < 12; i++) PlayerPrefs.SetInt("Level1" + i.ToString("00"), 100);

@@ -41,8 +41,10 @@ public class StandTests : EngineTest
 		Assert.False(level.keyPadPanel.activeSelf);
 		Assert.False(BlockInputs.blockInputs);
 
+		// The code takes ten digits at most.
 		EngineHost.Tap(KeyCode.E);
-		EngineHost.Tap(KeyCode.Alpha1);
+		for (int i = 0; i < 11; i++) EngineHost.Tap(KeyCode.Alpha1);
+		Assert.Equal("1111111111", level.uiKeyPadText.text);
 		EngineHost.Tap(KeyCode.Return);
 		Assert.Equal("ACCESS DENIED", level.uiKeyPadText.text);
 		EngineHost.Run(1.1f);
