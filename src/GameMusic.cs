@@ -33,7 +33,7 @@ public class GameMusic : MonoBehaviour {
 
 		//finding the player to test if player is ghosting
 		if (GameObject.FindGameObjectWithTag("Panel") != null) {
-						// Looked up once; without a Panel the ghost pitch never changes.
+						// Without a Panel here, Update looks for it in each level.
 						GhostButton = GameObject.FindGameObjectWithTag ("Panel").GetComponent<Panel> ().player1.GetComponent<GhostButton> ();
 				}
 
@@ -65,6 +65,9 @@ public class GameMusic : MonoBehaviour {
 			audio.volume += speed;
 		}
 		
+		if (GhostButton == null && GameObject.FindGameObjectWithTag("Panel") != null) {
+			GhostButton = GameObject.FindGameObjectWithTag ("Panel").GetComponent<Panel> ().player1.GetComponent<GhostButton> ();
+		}
 		if (GhostButton != null) {
 			GhostSoundEffect();
 		}

@@ -241,6 +241,23 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
+	public void J08_TheMusicFromTheMenuLowersItsPitchForTheGhostInALevel()
+	{
+		Scenes.Register();
+		EngineHost.Start(Scenes.First);
+		EngineHost.Run(1);
+		AudioSource music = GameObject.Find("GameMusic(Clone)").audio;
+		new LevelScene(l => Scenes.MusicChange(Scenes.levelsMusic));
+		EngineHost.Frames(2);
+		EngineHost.Tap(KeyCode.G);
+		EngineHost.Frame();
+		Assert.Equal(0.96f, music.pitch);
+		EngineHost.Tap(KeyCode.G);
+		EngineHost.Frame();
+		Assert.Equal(1f, music.pitch);
+	}
+
+	[Fact]
 	public void J08_OneMusicLivesAcrossScenesAndChangesOnlyForAnotherClip()
 	{
 		Scenes.Register();
