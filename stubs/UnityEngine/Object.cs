@@ -163,7 +163,6 @@ namespace UnityEngine
 				foreach (object o in (IList)v) b.Add(CopyValue(o, map));
 				return b;
 			}
-			if (t.IsValueType && t.IsPrimitive == false && t.Assembly == typeof(Object).Assembly) return v;
 			if (t.IsDefined(typeof(SerializableAttribute), false) || IsEngineType(t))
 			{
 				object c = t.IsValueType ? v : Activator.CreateInstance(t, true);
