@@ -82,17 +82,19 @@ public class Dialogue : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Waits in game time, so a pause (time scale 0) holds both the delay and the subtitle.
+	/// The clip starts with its delay, so it counts as playing while it waits. Waits in game time, so a
+	/// pause (time scale 0) holds both the delay and the subtitle.
 	/// </summary>
 	private IEnumerator Line (AudioClip clip, string key, float delay, float seconds)
 	{
-		yield return new WaitForSeconds (delay);
-
 		if (clip != null)
 		{
 			audio.clip = clip;
-			audio.Play ();
+			audio.PlayDelayed (delay);
 		}
+
+		yield return new WaitForSeconds (delay);
+
 		uiText.text = LanguageManager.GetText (key);
 
 		yield return new WaitForSeconds (seconds);

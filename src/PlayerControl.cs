@@ -109,8 +109,9 @@ public class PlayerControl : MonoBehaviour
 			// physics steps.
 			jump = true;
 		}
-		// The girl's shot flies along her facing, as a tower's rocket does.
-		if(!BlockInputs.blockInputs && !ghost && OperationController.playerActions.Shot.WasPressed)
+		// The girl's shot flies along her facing, as a tower's rocket does; like Jump, it ignores a press
+		// on the first unblocked frame.
+		if(!BlockInputs.blockInputs && !ghost && timeToJump > 1 && OperationController.playerActions.Shot.WasPressed)
 		{
 			Rigidbody2D instance = Instantiate(rocket, frontCheck1.position, Quaternion.Euler(0, 0, facingRight ? 0 : 180)) as Rigidbody2D;
 			instance.velocity = new Vector2(facingRight ? 15 : -15, 0);

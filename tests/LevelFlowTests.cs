@@ -49,6 +49,9 @@ public class LevelFlowTests : EngineTest
 		Assert.True(l.pauser.paused);
 		EngineHost.Tap(KeyCode.JoystickButton1);
 		Assert.False(l.pauser.paused || l.blur.enabled);
+		// The B that closes the pause fires no shot.
+		EngineHost.Frame();
+		Assert.Empty(Object.FindObjectsOfType<Rocket>());
 		Assert.Equal(0f, l.canvasBlack.GetComponent<Image>().color.a);
 		Assert.Empty(EngineHost.errors);
 	}

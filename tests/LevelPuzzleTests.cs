@@ -148,7 +148,7 @@ public class LevelPuzzleTests : EngineTest
 			tv.sprite = pictures[0];
 			LevelScene.Add<Sound2D>(tv.gameObject, ("workDistance", 5f), ("echoDistance", 5f), ("maxVolume", 0.8f)).enabled = false;
 			Level104Tv tvScript = LevelScene.Add<Level104Tv>(tv.gameObject, ("Sprites", pictures));
-			(waves = new GameObject("Waves").AddComponent<ParticleSystem>()).Stop();
+			(waves = new GameObject("Waves").AddComponent<ParticleSystem>()).playOnAwake = false;
 			LevelScene.Add<Level104StandElectric>(MakeStand(3, null).gameObject, ("Level104Tv", tvScript), ("Antenna", new GameObject("Antenna").AddComponent<Animator>()),
 				("Waves", waves), ("Sprites", new Sprite[2]));
 			LevelScene.Add<Level104StandNumber>(MakeStand(20, null).gameObject, ("Level104Tv", tvScript), ("Sprites", new Sprite[3]));
@@ -163,6 +163,7 @@ public class LevelPuzzleTests : EngineTest
 				("blindHit", new[] { AudioClip.Create("hit", 1) }));
 			codeStand = MakeStand(-20, (lift = MakeLift(70)).gameObject, "467");
 		}, "Level104");
+		Assert.False(waves.isPlaying);
 		UseAt(level, 20);
 		Assert.Equal(pictures[0], tv.sprite);
 		UseAt(level, 3);

@@ -87,14 +87,6 @@ public class LevelScene
 		blur = camera.AddComponent<BlurEffect>();
 		blur.enabled = false;
 
-		player1 = Player("Player1", "Player", true);
-		Add<PlayerHealth>(player1, ("health", 5));
-		Add<BombDrop>(player1, ("bombCount", 3), ("bomb", Explosive<Bomb>("Bomb")));
-		Add<GhostButton>(player1, ("ghostExplosion", Prefab("GhostExplosion")));
-		EngineHost.SetField(player1.GetComponent<PlayerControl>(), "rocket", Explosive<Rocket>("Rocket").GetComponent<Rigidbody2D>());
-		player2 = Player("Player2", "Player2", false);
-		Add<PlayerHealth>(player2, ("health", 5));
-
 		GameObject es = new GameObject("EventSystem");
 		eventSystem = es.AddComponent<EventSystem>();
 		es.AddComponent<StandaloneInputModule>();
@@ -140,10 +132,18 @@ public class LevelScene
 		panel = Add<Panel>(p, ("inControl", Prefab("InControl", typeof(InControl.InControlManager))),
 			("dialogue", DialoguePrefab()), ("uiBombs", uiBombs), ("uiKills", uiKills), ("uiTime", uiTime),
 			("uiHealth", uiHealth), ("healthSprites", healthSprites));
-		panel.player1 = player1;
-		panel.player2 = player2;
 		panel.CanvasBlack = canvasBlack;
 		PauseAndDeath(canvas);
+		// The girl's scripts run after the Pauser's.
+		player1 = Player("Player1", "Player", true);
+		Add<PlayerHealth>(player1, ("health", 5));
+		Add<BombDrop>(player1, ("bombCount", 3), ("bomb", Explosive<Bomb>("Bomb")));
+		Add<GhostButton>(player1, ("ghostExplosion", Prefab("GhostExplosion")));
+		EngineHost.SetField(player1.GetComponent<PlayerControl>(), "rocket", Explosive<Rocket>("Rocket").GetComponent<Rigidbody2D>());
+		player2 = Player("Player2", "Player2", false);
+		Add<PlayerHealth>(player2, ("health", 5));
+		panel.player1 = player1;
+		panel.player2 = player2;
 		panel.finish = new GameObject("Finish");
 		finish = panel.finish.AddComponent<Finish>();
 

@@ -46,9 +46,9 @@ public class NarratorTests : EngineTest
 		});
 		AudioSource voice = GameObject.FindGameObjectWithTag("Dialogue").audio;
 
-		// Line 0 waits its 1 s, then plays with its subtitle.
+		// Line 0 waits its 1 s, its clip playing from the start, then shows its subtitle.
 		EngineHost.Run(0.9f);
-		Assert.False(voice.isPlaying);
+		Assert.True(voice.isPlaying);
 		Assert.Equal("", subtitles.text);
 		EngineHost.Run(0.2f);
 		Assert.True(voice.isPlaying);
@@ -67,10 +67,11 @@ public class NarratorTests : EngineTest
 		Assert.True(subtitles.gameObject.activeSelf);
 		Assert.Equal("l102s00", subtitles.text);
 
-		// A wrong code cuts line 0 at once; line 5 follows after its delay.
+		// Opening the keypad leaves line 0 on; a wrong code cuts it at once; line 5 follows after its delay.
 		EngineHost.Tap(KeyCode.E);
+		Assert.Equal("l102s00", subtitles.text);
 		Code(KeyCode.Alpha1);
-		Assert.False(voice.isPlaying);
+		Assert.Equal("c2l5", voice.clip.name);
 		Assert.Equal("", subtitles.text);
 		EngineHost.Run(0.9f);
 		Assert.Equal("c2l5", voice.clip.name);

@@ -34,9 +34,7 @@ public class PlayerTests : EngineTest
 
 	static ParticleSystem Particles(GameObject parent, string name)
 	{
-		GameObject p = L.Child(parent, name, Vector3.zero);
-		p.AddComponent<Renderer>();
-		return p.AddComponent<ParticleSystem>();
+		return L.Child(parent, name, Vector3.zero).AddComponent<ParticleSystem>();
 	}
 
 	static void Hit(GameObject rocket, GameObject target)
@@ -157,7 +155,7 @@ public class PlayerTests : EngineTest
 		EngineHost.Frames(2);
 
 		EngineHost.Tap(KeyCode.G);
-		EngineHost.Frame();
+		EngineHost.Frames(2);
 		Assert.True(level.player2.activeSelf);
 		Assert.Equal(level.player1.transform.position, level.player2.transform.position);
 		Assert.Same(level.player2.transform, level.panel.activePlayerTransform);
@@ -261,8 +259,11 @@ public class PlayerTests : EngineTest
 		EngineHost.Tap(KeyCode.Space);
 		Rocket shot = Object.FindObjectsOfType<Rocket>().Single();
 		Assert.True(shot.rigidbody2D.velocity.x > 0);
+		EngineHost.Frame();
 		Hit(shot.gameObject, blind.gameObject);
 		EngineHost.Frames(2);
+		// The rocket is gone after its hit, though its lifetime is not over.
+		Assert.True(shot == null);
 		Assert.True(blind.dead);
 		Assert.Equal(1, score.scoreKills);
 

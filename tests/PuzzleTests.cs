@@ -179,7 +179,7 @@ public class PuzzleTests : EngineTest
 				("lightObject", Sr(b.transform)), ("LightSprite", new Sprite[3]));
 			Ground(0, -1);
 
-			GameObject ship = Obj("Pilot", -6, -10), heal = Kid(ship, "Heal", typeof(Renderer)), shield = Make("Shield");
+			GameObject ship = Obj("Pilot", -6, -10), heal = Kid(ship, "Heal"), shield = Make("Shield");
 			ship.AddComponent<Rigidbody2D>();
 			ship.AddComponent<Animator>();
 			pilot = Add<Pilot>(ship, ("head", Sr(ship.transform)), ("lightOn", Make("Light")), ("heal", heal.AddComponent<ParticleSystem>()));

@@ -93,6 +93,8 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(t, true);
 			Attach(c);
+			// A particle system comes with its own renderer.
+			if (c is ParticleSystem) AddComponent<ParticleSystemRenderer>();
 			if (awake && activeInHierarchy) EngineHost.WakeComponent(c);
 			return c;
 		}

@@ -55,14 +55,17 @@ namespace UnityEngine
 		public float startSize = 1, startSpeed = 5, startLifetime = 5, duration = 5, playbackSpeed = 1;
 		public Color startColor = Color.white;
 		public int maxParticles = 1000;
-		bool playing = true;
+		bool playing;
 		public bool isPlaying { get { return playing; } }
+		internal void Wake() { if (playOnAwake) playing = true; }
 		public void Play() { playing = true; }
 		public void Play(bool withChildren) { playing = true; }
 		public void Stop() { playing = false; }
 		public void Stop(bool withChildren) { playing = false; }
 		public void Pause() { playing = false; }
 	}
+
+	public class ParticleSystemRenderer : Renderer { }
 
 	public class LensFlare : Behaviour
 	{

@@ -127,6 +127,16 @@ namespace UnityEngine
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
 
+		/// <summary>As the scene loader does, gives the serialized strings of a game script that the scene
+		/// leaves unset the value "".</summary>
+		internal static void EmptyStrings(GameObject go)
+		{
+			foreach (Component c in go.components)
+				for (Type t = c.GetType(); !IsEngineType(t); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (f.FieldType == typeof(string) && IsSerialized(f) && f.GetValue(c) == null) f.SetValue(c, "");
+		}
+
 		/// <summary>Copies fields from one object to another: all of an engine type's own state, the serialized
 		/// fields of a game script.</summary>
 		internal static void CopyFields(object from, object to, Dictionary<object, object> map)
