@@ -201,6 +201,7 @@ public class Beast : MonoBehaviour {
 		CancelInvoke("FlipToGirl");
 		CancelInvoke("StartCombo");
 		CancelInvoke("StopCombo");
+		BeastGunVertical.CancelInvoke("ShotUp");
 
 		head.sprite = headDead;
 

@@ -10,7 +10,7 @@ public class CameraSmoothController : MonoBehaviour
 	private float tParam = 1f;
 	private CameraFollow cameraFollow;
 	
-	private void Start () 
+	private void Awake () 
 	{
 	cameraFollow = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraFollow>();
 	origHeight = cameraFollow.height;
@@ -62,7 +62,7 @@ public class CameraSmoothController : MonoBehaviour
     
     if (inside && cameraFollow.height != newHeight)
     {
-    // origHeight is captured once in Start, so every zoom blends back to the camera's first
+    // origHeight is captured once in Awake, so every zoom blends back to the camera's first
     // height.
     cameraFollow.height = Mathf.Lerp (origHeight, newHeight, tParam);
     }

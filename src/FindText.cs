@@ -21,12 +21,13 @@ public class FindText : MonoBehaviour {
 	
 		foreach (Text FindTextObject in FindTextObjects) {
 
+			// The names of the parent and grandparent, where the Text has them, lead its path.
+			Transform parent = FindTextObject.transform.parent;
+			string path = (parent == null ? "" : (parent.parent == null ? "" : parent.parent.gameObject.name + " > ") + parent.gameObject.name + " > ") + FindTextObject.gameObject.name;
 			if (FindTextObject.GetComponent<UIText> () == null) {
-				// The names of the parent and grandparent are read, so each Text needs two parent
-				// levels.
-				Debug.Log ("!!!!!!!!!!   NO CHINESE LANGUAGE   !!!!!!!!!! " + FindTextObject.transform.parent.transform.parent.gameObject.name + " > " + FindTextObject.transform.parent.gameObject.name + " > " + FindTextObject.gameObject.name + " = " + FindTextObject.font);
+				Debug.Log ("!!!!!!!!!!   NO CHINESE LANGUAGE   !!!!!!!!!! " + path + " = " + FindTextObject.font);
 		} else {
-				Debug.Log (FindTextObject.font + " = " + FindTextObject.transform.parent.transform.parent.gameObject.name + " > " + FindTextObject.transform.parent.gameObject.name + " > "  + FindTextObject.gameObject.name);
+				Debug.Log (FindTextObject.font + " = " + path);
 		}
 		}
 	}

@@ -64,8 +64,7 @@ public class Level102DialogueController : MonoBehaviour
 		
 	void S01 ()
 		{
-		// Every active ball in the same pass speaks and schedules S02S03 again, so more than one
-		// active ball queues repeats.
+		// The first active ball speaks and schedules S02S03; the pass ends there.
 		for (int n=0; n<Balls.Length; n++)
 			if (Balls [n] != null && Balls [n].activeSelf)
 				{
@@ -75,6 +74,7 @@ public class Level102DialogueController : MonoBehaviour
 				// the 1.4 s wait.
 				ghostActivated = player1.GetComponent <GhostButton> ().ghost;
 				Invoke ("S02S03", 1.4f);
+				break;
 				}
 		}
 		

@@ -25,8 +25,9 @@ public class Level104StandElectric : MonoBehaviour {
 	
 	public void Use () {
 		
-		// Sounds repeats every second while on; switching off ends the chain at its next check.
+		// Sounds repeats every second while on; each switch cancels the pending one, so one chain runs.
 		on = !on;
+		CancelInvoke("Sounds");
 		if(on)
 			Invoke("Sounds", 1f);
 		

@@ -99,7 +99,7 @@ public class Level105Controller : MonoBehaviour {
 		if(dice2 != null) {
 			if(dice2Trs.position.y > 0) {
 				if(dice2Trs.position.y < 7) {
-					if(dice2Trs.rigidbody2D.velocity.y < 0.001f) {
+					if(Mathf.Abs(dice2Trs.rigidbody2D.velocity.y) < 0.001f) {
 						// A dice2 that has stopped falling between x 16.1 and 16.8 at y 0..7 is
 						// snapped to 16.1, to sit on that ledge.
 						if(dice2Trs.position.x < 16.8f) {

@@ -77,22 +77,22 @@ public class Level109Rockets : MonoBehaviour {
 			blink = Time.time + 0.5;
 			onoff = !onoff;
 			if (onoff) {
-				Cylinders [0].SetTexture (0, CylinderTexture1 [0]);
-				Cylinders [1].SetTexture (0, CylinderTexture2 [0]);
-				Cylinders [2].SetTexture (0, CylinderTexture3 [0]);
+				Cylinders [0].mainTexture = CylinderTexture1 [0];
+				Cylinders [1].mainTexture = CylinderTexture2 [0];
+				Cylinders [2].mainTexture = CylinderTexture3 [0];
 			} else {
-				Cylinders [0].SetTexture (0, CylinderTexture1 [1]);
-				Cylinders [1].SetTexture (0, CylinderTexture2 [1]);
-				Cylinders [2].SetTexture (0, CylinderTexture3 [1]);
+				Cylinders [0].mainTexture = CylinderTexture1 [1];
+				Cylinders [1].mainTexture = CylinderTexture2 [1];
+				Cylinders [2].mainTexture = CylinderTexture3 [1];
 				AudioSource.PlayClipAtPoint (beep, transform.position, audio.volume - 0.6F);
 			}
 		}
 	}
 
 	void CardBlackAndWhite () {
-		Cylinders [0].SetTexture (0, CylinderTexture1 [0]);
-		Cylinders [1].SetTexture (0, CylinderTexture2 [0]);
-		Cylinders [2].SetTexture (0, CylinderTexture3 [0]);
+		Cylinders [0].mainTexture = CylinderTexture1 [0];
+		Cylinders [1].mainTexture = CylinderTexture2 [0];
+		Cylinders [2].mainTexture = CylinderTexture3 [0];
 	}
 
 	/// <summary>

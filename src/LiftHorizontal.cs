@@ -47,19 +47,19 @@ public class LiftHorizontal : MonoBehaviour
         {
             audio.Play();
         }
-        // The collider is snapped here without a null check, so this lift needs one assigned.
         if (minDistance > myTransform.localPosition.x)
         {
             myTransform.localPosition = new Vector3(minDistance, myTransform.localPosition.y, myTransform.localPosition.z);
-            Collider.localPosition = new Vector3(minDistance, Collider.localPosition.y, Collider.localPosition.z);
+            if (Collider != null)
+            {
+                Collider.localPosition = new Vector3(minDistance, Collider.localPosition.y, Collider.localPosition.z);
+            }
             direction = 0;
             liftMoving = false;
             audio.Stop();
             if (liftStop != null)
             {
-                // The stop sound is played at a local position used as a world point, which only
-                // matches when the parent sits at the origin.
-                AudioSource.PlayClipAtPoint(liftStop, myTransform.localPosition, audio.volume);
+                AudioSource.PlayClipAtPoint(liftStop, myTransform.position, audio.volume);
             }
         }
         else
@@ -67,13 +67,16 @@ public class LiftHorizontal : MonoBehaviour
             if (maxDistance < myTransform.localPosition.x)
             {
                 myTransform.localPosition = new Vector3(maxDistance, myTransform.localPosition.y, myTransform.localPosition.z);
-                Collider.localPosition = new Vector3(maxDistance, Collider.localPosition.y, Collider.localPosition.z);
+                if (Collider != null)
+                {
+                    Collider.localPosition = new Vector3(maxDistance, Collider.localPosition.y, Collider.localPosition.z);
+                }
                 direction = 0;
                 liftMoving = false;
                 audio.Stop();
                 if (liftStop != null)
                 {
-                    AudioSource.PlayClipAtPoint(liftStop, myTransform.localPosition, audio.volume);
+                    AudioSource.PlayClipAtPoint(liftStop, myTransform.position, audio.volume);
                 }
             }
             else
@@ -128,7 +131,7 @@ public class LiftHorizontal : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (liftMoving)
+        if (liftMoving && Collider != null)
         {
             Collider.Translate(direction * Time.deltaTime * Speed, 0f, 0f);
         }

@@ -11,9 +11,7 @@ public class LiftHorizontalCollider : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D col)
     {
-        // && binds tighter than ||, so objects tagged Player2 are carried even when allowToMove is
-        // false.
-        if (allowToMove && col.gameObject.tag == "Player" || col.gameObject.tag == "Player2")
+        if (allowToMove && (col.gameObject.tag == "Player" || col.gameObject.tag == "Player2"))
         {
             // Players with a parent are skipped, as are dead ones.
             if (LiftHorizontal.liftMoving && col.gameObject.transform.parent == null && col.gameObject.GetComponent<PlayerHealth>().health > 0)
@@ -27,7 +25,7 @@ public class LiftHorizontalCollider : MonoBehaviour
 
 	private void OnTriggerExit2D(Collider2D col)
     {
-        if (allowToMove && col.gameObject.tag == "Player" || col.gameObject.tag == "Player2")
+        if (allowToMove && (col.gameObject.tag == "Player" || col.gameObject.tag == "Player2"))
         {
             if (LiftHorizontal.liftMoving && col.gameObject.transform.parent == null && col.gameObject.GetComponent<PlayerHealth>().health > 0)
             {

@@ -128,7 +128,7 @@ public class Panel : MonoBehaviour
 		// switch.
 		activePlayerTransform = activePlayer.transform;
 		
-		if(player1 != null || player2 != null)
+		if(player1 != null && player2 != null)
 		{
 			if(!player2.activeSelf)
 			{

@@ -35,7 +35,7 @@ public class Water : MonoBehaviour
 			break;
 		}
 
-		WaterEdge.SetTexture(0, WaterEdgeTextures[i]);
-		WaterFill.SetTexture(0, WaterFillTextures[i]);
+		WaterEdge.mainTexture = WaterEdgeTextures[i];
+		WaterFill.mainTexture = WaterFillTextures[i];
 	}
 }

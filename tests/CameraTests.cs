@@ -14,7 +14,10 @@ public class CameraTests : EngineTest
 			follow = l.camera.GetComponent<CameraFollow>();
 			EngineHost.SetField(follow, "max", new Vector2(30, 10));
 			EngineHost.SetField(follow, "min", new Vector2(-30, -10));
-			l.camera.AddComponent<CameraSmoothController>();
+			// The zone that snaps the camera at start may start before the controller.
+			l.camera.AddComponent<CameraSmoothController>().enabled = false;
+			LevelScene.Add<CameraSmooth>(new GameObject("SnapZone"), ("workDistance", 3f), ("newHeight", 0.5f), ("moveOnStart", true), ("yPosOnStart", 2f))
+				.transform.position = new Vector3(-40, 0, 0);
 			lift = LevelScene.Add<Lift>(new GameObject("Lift", typeof(AudioSource)), ("Speed", 2f), ("maxDistance", 4f));
 			GameObject a = new GameObject("CameraAction");
 			a.transform.position = new Vector3(-20, 0, 0);
@@ -24,7 +27,11 @@ public class CameraTests : EngineTest
 				.transform.position = new Vector3(40, 0, 0);
 		});
 		Transform cam = level.camera.transform, girl = level.player1.transform;
+		EngineHost.Frame();
+		Assert.Equal(0.5f, follow.height);
+		level.camera.GetComponent<CameraSmoothController>().enabled = true;
 		EngineHost.Run(2);
+		Assert.Equal(0f, follow.height);
 		Assert.Equal(0f, cam.position.x, 1);
 		Assert.Equal(2f, cam.position.y, 1);
 

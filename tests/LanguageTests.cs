@@ -68,6 +68,9 @@ public class LanguageTests : EngineTest
 	{
 		StartMenuInOptions();
 		Assert.Equal(("Play", "Language"), (play.text, language.text));
+		// The check for labels with no UIText takes a Text with no parents too.
+		Make("Title", typeof(Text), typeof(FindText));
+		EngineHost.Frame();
 
 		slider.value = 7;
 		EngineHost.Frame();

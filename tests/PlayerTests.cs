@@ -102,6 +102,12 @@ public class PlayerTests : EngineTest
 		Assert.Equal("3", level.uiBombs.text);
 		Assert.Equal("3/12", level.uiKills.text);
 		Assert.Equal("01:02", level.uiTime.text);
+
+		// A level with no ghost keeps its HUD.
+		level.panel.player2 = null;
+		level.player1.GetComponent<PlayerHealth>().health = 2;
+		EngineHost.Frame();
+		Assert.Same(level.healthSprites[2], level.uiHealth.sprite);
 	}
 
 	[Fact]

@@ -241,6 +241,10 @@ public class PuzzleTests : EngineTest
 		True(boat.liftMoving);
 		Stay(-16);
 		False(follow.enabled);
+		// At the finish the lift carries no one, the ghost included.
+		True(boat.liftMoving);
+		Touch(Object.FindObjectOfType<LiftHorizontalCollider>().gameObject, level.player2, "OnTriggerStay2D");
+		Equal(Vector2.zero, level.player2.rigidbody2D.velocity);
 		Empty(errors);
 	}
 
@@ -341,6 +345,8 @@ public class PuzzleTests : EngineTest
 		Level109Power power = null;
 		CameraAction big = null;
 		LiftHorizontal platform = null;
+		Material[] cylinders = { new Material(), new Material(), new Material() };
+		Texture[] tx = { new Texture(), new Texture() };
 		Scene("Level109", l =>
 		{
 			for (int i = 2; i >= 0; i--) slots[i] = Put<Level109Cylinder>(0, ("first", i == 0), ("slot", i < 2 ? slots[i + 1].gameObject : null));
@@ -348,11 +354,10 @@ public class PuzzleTests : EngineTest
 			Stand s = StandAt(20, null);
 			var slotStand = Add<Level109Stand>(s.gameObject, ("slot1", slots[0]), ("slot2", slots[1]), ("slot3", slots[2]), ("green", Sr(s)), ("greenSprites", new Sprite[5]));
 			Lift lift = Put<Lift>();
-			Texture[] tx = new Texture[2];
 			GameObject[] none = new GameObject[0];
 			var rockets = Put<Level109Rockets>(44, ("slots", slots.Select(c => c.gameObject).ToArray()), ("DiceTrs", dice.Select(d => d.transform).ToArray()),
 				("rocket", Prefab("Rocket", typeof(Rigidbody2D)).rigidbody2D), W(Put<CameraAction>()), W(slotStand), ("Symbols", none),
-				("Cylinders", new[] { new Material(), new Material(), new Material() }), W(lift), ("CylinderTexture1", tx), ("CylinderTexture2", tx), ("CylinderTexture3", tx));
+				("Cylinders", cylinders), W(lift), ("CylinderTexture1", tx), ("CylinderTexture2", tx), ("CylinderTexture3", tx));
 
 			for (int i = 0; i < 4; i++) cards[i] = Add<Level109Card>(Kid(Make("Card"), "Face", typeof(SpriteRenderer)), ("Sprites", Sprites(2)));
 			CutoutAt(30, Put<Level109CardController>(0, ("Cards", cards)));
@@ -370,6 +375,9 @@ public class PuzzleTests : EngineTest
 			Put<Level109Finish>(0, ("platform", pf.transform));
 			Ground(10, -33);
 		});
+
+		// The cards on the cylinders start black and white.
+		Same(tx[0], cylinders[2].mainTexture);
 
 		// Rockets by the stops; the fifth spin shows the dice and locks.
 		int fired = 0;
@@ -487,6 +495,8 @@ public class PuzzleTests : EngineTest
 		True(countdown.stopCountdown && !countdown.finishCountdown && BlockInputs.blockInputs);
 		Equal(1, Count("Firework"));
 		True(Object.FindObjectOfType<Lift>().liftMoving);
+		// The dead boss's gun fires no more.
+		Equal(0, Count("Rocket(Clone)"));
 		Empty(errors);
 	}
 

@@ -25,9 +25,6 @@ namespace UnityEngine
 		public Color GetColor(string n) { object v; return values.TryGetValue(n, out v) ? (Color)v : color; }
 		public void SetFloat(string n, float f) { values[n] = f; }
 		public float GetFloat(string n) { object v; return values.TryGetValue(n, out v) ? (float)v : 0; }
-		public void SetTexture(string n, Texture t) { values[n] = t; if (n == "_MainTex") mainTexture = t; }
-		/// <summary>By property id; id 0 is the main texture.</summary>
-		public void SetTexture(int id, Texture t) { SetTexture(id == 0 ? "_MainTex" : "#" + id, t); }
 	}
 
 	public class Renderer : Component
